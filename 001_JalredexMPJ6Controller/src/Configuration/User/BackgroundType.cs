@@ -1,0 +1,10 @@
+namespace Jalredex.MPJ6Controller.Configuration.User
+{
+	public enum BackgroundType
+	{
+		None,
+		Default,
+		Solid,
+		Image
+	}
+}

@@ -1,0 +1,13 @@
+using Jalredex.MPJ6Controller.FileSystem;
+using Jalredex.MPJ6Controller.WPF;
+
+namespace Jalredex.MPJ6Controller.Configuration.User
+{
+	public static class UserPreferencesReader
+	{
+		public static UserPreferences Read(long userId)
+		{
+			return (UserPreferences)MpjFileReader.Read(UserPreferencesWriter.GetPreferencesFilePath(userId), typeof(UserPreferences));
+		}
+	}
+}

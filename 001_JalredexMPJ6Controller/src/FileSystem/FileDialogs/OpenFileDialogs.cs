@@ -1,0 +1,8 @@
+namespace Jalredex.MPJ6Controller.FileSystem.FileDialogs
+{
+	public enum OpenFileDialogs
+	{
+		ClassGroupImportOpenFileDialog,
+		StudentImportOpenFileDialog
+	}
+}

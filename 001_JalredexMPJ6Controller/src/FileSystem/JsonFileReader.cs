@@ -1,0 +1,20 @@
+using Newtonsoft.Json;
+using System;
+using System.IO;
+
+namespace Jalredex.MPJ6Controller.FileSystem
+{
+    public class JsonFileReader
+    {
+        public static object Read(string filename, Type type)
+        {
+            object obj = null;
+            using (StreamReader file = File.OpenText(filename))
+            {
+                JsonSerializer serializer = new JsonSerializer();
+                obj = serializer.Deserialize(file, type);
+            }
+            return obj;
+        }
+    }
+}

@@ -1,0 +1,24 @@
+namespace Jalredex.MPJ6Controller.FileSystem
+{
+    using System;
+    using System.IO;
+    using System.Security.Cryptography;
+    using System.Xml.Serialization;
+
+    public class MpjFileReader
+    {
+        public static object Read(string filename, Type type)
+        {
+            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
+            ICryptoTransform transform = dESCryptoServiceProvider.CreateDecryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
+            using (FileStream inputStream = File.Open(filename, FileMode.Open))
+            {
+                using (CryptoStream inputCryptoStream = new CryptoStream(inputStream, transform, CryptoStreamMode.Read))
+                {
+                    XmlSerializer ser = new XmlSerializer(type);
+                    return ser.Deserialize(inputCryptoStream);
+                }
+            }
+        }
+    }
+}

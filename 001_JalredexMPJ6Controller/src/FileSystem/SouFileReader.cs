@@ -1,0 +1,63 @@
+namespace Jalredex.MPJ6Controller.FileSystem
+{
+    using Jalredex.MPJ6Controller.Data.Databases.ClassGroups;
+    using Jalredex.MPJ6Controller.Hardware.MainUnit;
+    using System;
+    using System.IO;
+    using System.Runtime.CompilerServices;
+    using System.Xml;
+    using System.Xml.Serialization;
+
+    public class SouFileReader
+    {
+        public static object Read(string filename, Type type)
+        {
+            XmlSerializer serialiser = new XmlSerializer(typeof(SOUData));
+            using (XmlReader reader = XmlReader.Create(filename))
+            {
+                SOUData data = (SOUData)serialiser.Deserialize(reader);
+                return ConvertSouToObject(data, type);
+            }
+        }
+
+        private static object ConvertSouToObject(SOUData sou, Type type)
+        {
+            if (type == typeof(Student))
+            {
+                if (sou.Students.Count > 0)
+                {
+                    return CreateNewStudent(sou.Students[0]);
+                }
+            }
+            else if (type == typeof(ClassGroup))
+            {
+                DeviceSingleton device = DeviceSingleton.Instance;
+                ClassGroup group = new ClassGroup(Localization.Globalization.GetString("ImportedClass"), device.NumberOfTerminals);
+
+                int freeTerminalNumber = 1;
+                foreach (SOUStudent souStudent in sou.Students)
+                {
+                    Student student = CreateNewStudent(souStudent);
+                    student.TerminalNumber = freeTerminalNumber++;
+                    group.SetStudentByTerminalNumber(student);
+                }
+
+                return group;
+            }
+            else
+            {
+                throw new ArgumentException();
+            }
+            return null;
+        }
+
+        private static Student CreateNewStudent(SOUStudent souStudent)
+        {
+            return new Student
+            {
+                FirstName = souStudent.FirstName,
+                LastName = souStudent.LastName
+            };
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Jalredex.MPJ6Controller.FileSystem
+{
+    internal class TxtFileWriter : CsvFileWriter
+    {
+    }
+}

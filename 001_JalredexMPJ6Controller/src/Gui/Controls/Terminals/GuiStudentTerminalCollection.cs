@@ -1,0 +1,99 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Windows.Media;
+using static NortaTra.NortaTra;
+
+namespace Jalredex.MPJ6Controller.Gui.Controls.Terminals
+{
+    class ConnectedTerminalInfo
+    {
+        Brush _connectedBrush = new SolidColorBrush(Color.FromRgb(0, 160, 0));
+        Brush _warningBrush = new SolidColorBrush(Color.FromRgb(255, 128, 0));
+        Brush _disconnectedBrush = new SolidColorBrush(Color.FromRgb(224, 224, 224));
+
+        public string Name { get; }
+        public bool IsConnected { get; }
+
+        public ENUM_TERMINAL_RESPONSES Response { get; }
+        public Brush ResponseBrush
+        {
+            get
+            {
+                switch (Response)
+                {
+                    case ENUM_TERMINAL_RESPONSES.MIC_AND_VOLUME_OK: return _connectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.INFO_AVAIL: return _warningBrush;
+                    case ENUM_TERMINAL_RESPONSES.NO_TERMINAL: return _disconnectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.VOLUME_OK: return _connectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.VOLUME_NOT_OK: return _warningBrush;
+                    default: return _disconnectedBrush;
+                }
+            }
+        }
+
+        public ConnectedTerminalInfo(string name, ENUM_TERMINAL_RESPONSES response)
+        {
+            Name = name;
+            Response = response;
+            IsConnected = (response == ENUM_TERMINAL_RESPONSES.MIC_AND_VOLUME_OK);
+        }
+    }
+
+    public class GuiStudentTerminalCollection : ObservableCollection<GuiStudentTerminal>
+    {
+        public GuiStudentTerminalCollection() : base()
+        {
+        }
+
+        public GuiStudentTerminalCollection(IEnumerable<GuiStudentTerminal> oc) : base(oc)
+        {
+        }
+
+        public void ToggleIsSelectedInAllTerminals()
+        {
+            var areAllTerminalsSelected = true;
+
+            foreach (var t in this)
+                if (!t.IsSelected)
+                    { areAllTerminalsSelected = false; break; }
+
+            bool value = !areAllTerminalsSelected;
+            foreach (var t in this)
+                t.IsSelected = value;
+        }
+
+        public void ToggleMicOnInAllTerminals()
+        {
+            var areAllTerminalsMicOn = true;
+
+            foreach (var t in this)
+                if (!t.MicOn)
+                    { areAllTerminalsMicOn = false; break; }
+
+            bool value = !areAllTerminalsMicOn;
+            foreach (var t in this)
+                t.MicOn = value;
+        }
+
+        public void ToggleStudentIsPresentInAllTerminals()
+        {
+            var areAllTerminalsInConference = true;
+
+            foreach (var t in this)
+                if (!t.Student.IsPresent)
+                    { areAllTerminalsInConference = false; break; }
+
+            var value = !areAllTerminalsInConference;
+            foreach (var t in this)
+                t.Student.IsPresent = value;
+        }
+
+        public void TurnAllMicsOff()
+        {
+            bool value = false;
+
+            foreach (var t in this)
+                t.MicOn = value;
+        }
+    }
+}

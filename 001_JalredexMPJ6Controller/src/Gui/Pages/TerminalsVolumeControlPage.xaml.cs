@@ -1,0 +1,146 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using Jalredex.MPJ6Controller.Gui.Controls.Pages;
+using Jalredex.MPJ6Controller.Gui.Pages.Switchers;
+using Jalredex.MPJ6Controller.Gui.ViewModels;
+using Jalredex.MPJ6Controller.Hardware.MainUnit;
+using NortaTra;
+using Jalredex.MPJ6Controller.Hardware.Terminals;
+
+namespace Jalredex.MPJ6Controller.Gui.Pages
+{
+    /// <summary>
+    /// Interaction logic for TerminalsVolumeControlPage.xaml
+    /// </summary>
+    public partial class TerminalsVolumeControlPage : Page
+    {
+        private bool _interpretationSystemMode;
+        private bool _canSend;
+        private readonly DeviceSingleton _device;
+
+        private readonly TerminalsVolumeControlPageViewModel _viewModel;
+
+        public TerminalsVolumeControlPage(DeviceSingleton device, Page parentPage)
+        {
+            _device = device;
+
+            if (parentPage is InterpretationModePage)
+            {
+                _interpretationSystemMode = true;
+            }
+
+            _viewModel = new TerminalsVolumeControlPageViewModel(device, _interpretationSystemMode);
+            this.DataContext = _viewModel;
+
+            InitializeComponent();
+            _canSend = true;
+        }
+
+        private void Button_Back_Click(object sender, RoutedEventArgs e)
+        {
+            PageSwitcher.SwitchBack();
+        }
+
+        private void Slider_Volume_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
+        {
+            Slider source = sender as Slider;
+            if (source != null)
+            {
+                ENUM_TERMINALS terminalId = (ENUM_TERMINALS)source.Tag;
+                TerminalBase terminal = GetTerminal(terminalId);
+                if (terminal == null)
+                {
+                    return;
+                }
+
+                if (terminalId == ENUM_TERMINALS.AllTerminals)
+                {
+                    _device.TerminalModuleCommand_SetVolume(terminalId, (int)source.Value);
+                    _canSend = false;
+                    foreach (TerminalBase termczar in _viewModel.Terminals)
+                    {
+                        if (termczar is StudentTerminal || termczar is TeacherTerminal || termczar is LectorTerminal || termczar is InterpreterTerminal)
+                        {
+                            termczar.Volume = (int)source.Value;
+                            termczar.HeadphonesOff = false;
+                        }
+                    }
+                    _canSend = true;
+                }
+                else
+                {
+                    if (_canSend)
+                    {
+                        ENUM_TERMINALS correctedTerminalId = TranslateInterpreterTerminalId(terminalId);
+                        _device.TerminalModuleCommand_SetVolume(correctedTerminalId, (int)source.Value);
+                        terminal.HeadphonesOff = false;
+                    }
+                }
+
+            }
+        }
+
+        private ENUM_TERMINALS TranslateInterpreterTerminalId(ENUM_TERMINALS terminalId)
+        {
+            switch (terminalId)
+            {
+                case ENUM_TERMINALS.InterpreterA:
+                    return ENUM_TERMINALS.InterpreterA;
+                case ENUM_TERMINALS.InterpreterB:
+                    return ENUM_TERMINALS.InterpreterB;
+                case ENUM_TERMINALS.PrimaryInterpreter:
+                    return ENUM_TERMINALS.PrimaryInterpreter;
+                case ENUM_TERMINALS.SecondaryInterpreter:
+                    return ENUM_TERMINALS.SecondaryInterpreter;
+                default:
+                    return terminalId;
+            }
+        }
+
+        private void ToggleButton_HeadphonesMute_Click(object sender, RoutedEventArgs e)
+        {
+            ENUM_TERMINALS terminalId = (ENUM_TERMINALS)(sender as ToggleButton).Tag;
+            TerminalBase terminal = GetTerminal(terminalId);
+            if (terminal == null)
+            {
+                return;
+            }
+            int volume = terminal.HeadphonesOff ? 0 : terminal.Volume;
+            if (terminalId == ENUM_TERMINALS.AllTerminals)
+            {
+                _device.TerminalModuleCommand_SetVolume(terminalId, volume);
+                _canSend = false;
+                foreach (TerminalBase termczar in _viewModel.Terminals)
+                {
+                    if (termczar is StudentTerminal || termczar is TeacherTerminal || termczar is LectorTerminal || termczar is InterpreterTerminal)
+                    {
+                        termczar.HeadphonesOff = terminal.HeadphonesOff;
+                    }
+                }
+                _canSend = true;
+            }
+            else
+            {
+                if (_canSend)
+                {
+                    ENUM_TERMINALS correctedTerminalId = TranslateInterpreterTerminalId(terminalId);
+                    _device.TerminalModuleCommand_SetVolume(correctedTerminalId, volume);
+                }
+            }
+        }
+
+        private TerminalBase GetTerminal(ENUM_TERMINALS terminalID)
+        {
+            foreach (var terminal in _viewModel.Terminals)
+            {
+                if (terminal.ID == terminalID)
+                {
+                    return terminal;
+                }
+            }
+
+            return null;
+        }
+    }
+}

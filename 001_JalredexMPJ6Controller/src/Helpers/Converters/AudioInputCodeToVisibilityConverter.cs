@@ -1,0 +1,28 @@
+using System;
+using System.Windows.Data;
+using System.Windows;
+using NortaTra.DeviceCommands;
+
+namespace Jalredex.MPJ6Controller.Helpers.Converters
+{
+    public class AudioInputCodeToVisibilityConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object param, System.Globalization.CultureInfo culture)
+        {
+            var audioInputCode = (ENUM_AUDIO_INPUTS)value;
+            switch (audioInputCode)
+            {
+                case ENUM_AUDIO_INPUTS.AUDIOIN_ANALOG:
+                case ENUM_AUDIO_INPUTS.AUDIOIN_DANTE:
+                    return Visibility.Hidden;
+                default:
+                    return Visibility.Visible;
+            }
+        }
+
+        public object ConvertBack(object value, Type targetType, object param, System.Globalization.CultureInfo culture)
+        {
+            throw new NotSupportedException();
+        }
+    }
+}

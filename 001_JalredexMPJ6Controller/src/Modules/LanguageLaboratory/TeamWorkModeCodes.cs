@@ -1,0 +1,10 @@
+namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
+{
+	public enum TeamWorkModeCodes
+	{
+		OneTeam,
+		ManyTeams,
+		Pairs,
+		Individual,
+	}
+}

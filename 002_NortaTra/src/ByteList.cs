@@ -1,0 +1,8 @@
+using System.Collections.Generic;
+
+namespace NortaTra
+{
+    public class ByteList : List<byte>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace NortaTra.DeviceCommands
+{
+	public class ConnectAudioOutputToGroupCommand : DeviceCommand
+	{
+		public ConnectAudioOutputToGroupCommand(ENUM_AUDIO_OUTPUTS audioOutput, byte group)
+			: base(ENUM_COMMANDS.CMD_AUDIO_SET, 
+                   new ByteList() {
+                       (byte)1, 
+                       (byte)audioOutput, 
+                       group })
+		{ }
+	}
+}

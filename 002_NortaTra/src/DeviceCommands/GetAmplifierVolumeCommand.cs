@@ -1,0 +1,11 @@
+namespace NortaTra.DeviceCommands
+{
+	public class GetAmplifierVolumeCommand : DeviceCommand
+	{
+		public GetAmplifierVolumeCommand() 
+            : base(ENUM_COMMANDS.CMD_AMPLIFIER_GET, 
+                   new ByteList() {
+                        (byte)0 })
+		{ }
+	}
+}

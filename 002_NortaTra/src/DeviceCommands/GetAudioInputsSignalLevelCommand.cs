@@ -1,0 +1,11 @@
+namespace NortaTra.DeviceCommands
+{
+	public class GetAudioInputsSignalLevelCommand : DeviceCommand
+	{
+		public GetAudioInputsSignalLevelCommand() 
+            : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
+                   new ByteList() { 
+                        (byte)3 })
+		{ }
+	}
+}

@@ -1,0 +1,11 @@
+namespace NortaTra.DeviceCommands
+{
+	public class GetAudioInputsVolumeCommand : DeviceCommand
+	{
+		public GetAudioInputsVolumeCommand() 
+            : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
+                   new ByteList() {
+                        (byte)2 })
+		{ }
+	}
+}

@@ -1,0 +1,12 @@
+namespace NortaTra.DeviceCommands
+{
+	public class GetConnectAudioOutputToGroupCommand : DeviceCommand
+	{
+		public GetConnectAudioOutputToGroupCommand(ENUM_AUDIO_OUTPUTS audioOutput) 
+            : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
+                   new ByteList() {
+                        (byte)1, 
+                        (byte)audioOutput })
+		{ }
+	}
+}

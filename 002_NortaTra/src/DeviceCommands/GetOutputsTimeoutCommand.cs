@@ -1,0 +1,12 @@
+namespace NortaTra.DeviceCommands
+{
+	internal class GetOutputsTimeoutCommand : DeviceCommand
+	{
+		public GetOutputsTimeoutCommand(byte output) 
+            : base(ENUM_COMMANDS.CMD_OUTPUTS_GET, 
+                   new ByteList() { 
+                        (byte)4, 
+                        output })
+		{ }
+	}
+}

@@ -1,0 +1,10 @@
+namespace NortaTra.DeviceCommands
+{
+	internal class GetProjectorBaudrateCommand : DeviceCommand
+	{
+		public GetProjectorBaudrateCommand() 
+            : base(ENUM_COMMANDS.CMD_PROJECTOR_GET, 
+                   new ByteList() {(byte)0})
+		{ }
+	}
+}

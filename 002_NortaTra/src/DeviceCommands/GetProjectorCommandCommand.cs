@@ -1,0 +1,10 @@
+namespace NortaTra.DeviceCommands
+{
+	internal class GetProjectorCommandCommand : DeviceCommand
+	{
+		public GetProjectorCommandCommand(byte cmdIndex) 
+            : base(ENUM_COMMANDS.CMD_PROJECTOR_GET, 
+                   new ByteList() {(byte)1, cmdIndex})
+		{ }
+	}
+}

@@ -1,0 +1,12 @@
+namespace NortaTra
+{
+	public enum ENUM_SIM_INTERPRETATION_MODE
+	{
+		STM_NONE = 0x00,
+
+		STM_2LANG_2930 = 0x01,
+		STM_4LANG_2730 = 0x02,
+
+		STM_INVALID_VALUE = 0x07
+	}
+}

@@ -1,0 +1,7 @@
+namespace NortaTra
+{
+	internal enum ENUM_STATUS_PARAMS
+	{
+		STA_MAIN_UNIT_STATUS = 0x00
+	}
+}

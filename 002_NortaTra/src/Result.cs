@@ -1,0 +1,12 @@
+namespace NortaTra
+{
+    /*------------------*/
+    /*  Results         */
+    /*------------------*/
+    public enum Result
+    {
+        Failed = 0,
+        Success
+    };
+
+}
