@@ -307,7 +307,7 @@ namespace NortaTra
             int modeAsInt = dataByte;
             simInterpretationMode = (ENUM_SIM_INTERPRETATION_MODE)modeAsInt;
 
-            Boolean valueIsValid = simInterpretationMode <= ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_PAN_SPAN;
+            Boolean valueIsValid = simInterpretationMode <= ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730;
             if (valueIsValid)
             {
                 return simInterpretationMode;
@@ -327,7 +327,7 @@ namespace NortaTra
             int speedAsInt = dataByte;
             syncSerialSpeed = (ENUM_SYNC_SERIAL_SPEED)speedAsInt;
 
-            bool valueIsValid = syncSerialSpeed <= ENUM_SYNC_SERIAL_SPEED.SYNC_SERIAL_SPEED_VERY_LOW;
+            bool valueIsValid = syncSerialSpeed <= ENUM_SYNC_SERIAL_SPEED.SYNC_SERIAL_SPEED_EXTRA_LOW2;
             if (valueIsValid)
             {
                 return syncSerialSpeed;
@@ -556,8 +556,8 @@ namespace NortaTra
         {
             switch (_terminalsType)
             {
-                case TERMINAL_TYPE.TERMINAL_TYPE_BRIVIRIO_SU3: return "BRIVIRIO_SU3";
-                case TERMINAL_TYPE.TERMINAL_TYPE_BRIVIRIO_SU4: return "BRIVIRIO_SU4";
+                case TERMINAL_TYPE.TERMINAL_TYPE_MPJ_SU3: return "BRIVIRIO_SU3";
+                case TERMINAL_TYPE.TERMINAL_TYPE_MPJ_SU4: return "BRIVIRIO_SU4";
                 default: return "?";
             }
         }

@@ -55,7 +55,7 @@ namespace NortaTra
         /// <param name="ip">The IP address of the server.</param>
         public TcpDeviceCommunication(string ip)
         {
-            _serverIP = ip;
+            _serverIP = ip ?? SERVER_IP;
 
             Open();
 
@@ -95,6 +95,7 @@ namespace NortaTra
                 IAsyncResult ar = client.BeginConnect(_serverIP, _serverPort, null, null);
                 if (ar.AsyncWaitHandle.WaitOne(TimeSpan.FromMilliseconds(2000)))
                 {
+                    client.EndConnect(ar);
                     Console.WriteLine("TcpClient connected.");
                     _isOpen = true;
                     _isConnected = true;
@@ -106,7 +107,6 @@ namespace NortaTra
                     _isConnected = false;
                 }
 
-                client.EndConnect(ar);
                 client.Close();
             }
             catch (SocketException)
@@ -190,7 +190,7 @@ namespace NortaTra
 
             _response = new DeviceResponse();
 
-            _bytesRead = stream.Read(data, 0, length);
+            _bytesRead = stream.ReadAtLeast(data, length, false);
 
             for (int i = 0; i < _bytesRead; i++)
             {

@@ -88,7 +88,7 @@ namespace MPJ6UtilitiesLibrary
                         if (entry.FullName.Equals(binNameToCheck, StringComparison.OrdinalIgnoreCase)) {
                             using (Stream stream = entry.Open()) {
                                 _firmwareBinData = new byte[entry.Length];
-                                stream.Read(_firmwareBinData, 0, (Int32)entry.Length);
+                                stream.ReadExactly(_firmwareBinData, 0, (Int32)entry.Length);
                                 _isFirmwareBinLoaded = true;
                             }
                         }
@@ -180,6 +180,7 @@ namespace MPJ6UtilitiesLibrary
                                 return fwVersion;
                             }
                         }
+                        start -= numberInPattern;
                         numberInPattern = 0;
                     }
                 }
@@ -206,6 +207,7 @@ namespace MPJ6UtilitiesLibrary
                             return fwVersion;
                         }
                     }
+                    start -= numberInPattern;
                     numberInPattern = 0;
                 }
             }
