@@ -1,5 +1,6 @@
 using MPJ6UtilitiesLibrary;
 using System.IO;
+using System.Security.Cryptography;
 using Xunit;
 
 namespace MPJ6Tests.Libraries
@@ -20,6 +21,30 @@ namespace MPJ6Tests.Libraries
             Assert.DoesNotContain("Class 3B", File.ReadAllText(path));
             Assert.Equal("Class 3B", ((Sample)EncryptedFile.Read(path, typeof(Sample))).Name);
             File.Delete(path);
+        }
+
+        [Fact]
+        public void FileEncryptedInPlaceDecryptsBackWhole()
+        {
+            string path = Path.Combine(Directory.CreateTempSubdirectory("mpj6enc").FullName, "setup.exe");
+            byte[] content = FirmwareFileTests.MakeImage("1.0", 100000);
+            File.WriteAllBytes(path, content);
+
+            Assert.True(EncryptedFile.EncryptFileAndReplace(path));
+            Assert.NotEqual(content, File.ReadAllBytes(path));
+            Assert.True(EncryptedFile.DecryptFileAndReplace(path));
+            Assert.Equal(content, File.ReadAllBytes(path));
+        }
+
+        [Fact]
+        public void FailedDecryptionKeepsTheOriginalFile()
+        {
+            string path = Path.Combine(Directory.CreateTempSubdirectory("mpj6enc").FullName, "plain.bin");
+            byte[] content = { 1, 2, 3, 4, 5 };
+            File.WriteAllBytes(path, content);
+
+            Assert.ThrowsAny<CryptographicException>(() => EncryptedFile.DecryptFileAndReplace(path));
+            Assert.Equal(content, File.ReadAllBytes(path));
         }
     }
 }
