@@ -1,6 +1,6 @@
 /*
  * Holds device-wide settings serialized as XML: the audio input channels, Wi-Fi state and SSID,
- * and the local IP, netmask and gateway. IsModified records whether anything has changed since the
+ * the local IP, netmask and gateway, and the update server's address. IsModified records whether anything has changed since the
  * last ClearIsModified. Direct property changes set it through SetProperty. Changes inside a
  * channel reach it only after InitAudioInputSettingsPropertyChanged has subscribed the handler, so
  * that method must be called again whenever AudioInputs is replaced, for example after loading or
@@ -32,6 +32,8 @@ namespace Jalredex.MPJ6Controller.Configuration
         private string _networkLocalIP;
         private string _networkNetmask;
         private string _networkGateway;
+
+        private string _updateServerUrl = "http://updates.example.com/mpj6";
 
         [XmlArray("AudioInputs")]
         [XmlArrayItem("AudioInput")]
@@ -67,6 +69,15 @@ namespace Jalredex.MPJ6Controller.Configuration
         {
             get { return _networkGateway; }
             set { SetProperty(ref _networkGateway, value); }
+        }
+
+        /// <summary>
+        /// Address of the update server that serves the update manifest and the update files.
+        /// </summary>
+        public string UpdateServerUrl
+        {
+            get { return _updateServerUrl; }
+            set { SetProperty(ref _updateServerUrl, value); }
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ namespace Jalredex.MPJ6Controller.Gui.MessageBoxes
             var messageBox = new MPJ6MessageBoxWindow
             {
                 Message = msg,
-                Title = title,
+                Caption = title,
                 Buttons = buttons,
                 MessageIcon = icon,
             };

@@ -170,7 +170,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                     }
                     catch (InvalidDataException )
                     {
-                        MPJ6MessageBox.Show(Globalization.GetString("MsgErrDownloadedFileSHADifference"), Globalization.GetString("Error"), MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                        MPJ6MessageBox.Show(Globalization.GetString("MsgErrDownloadedFileSHA256Difference"), Globalization.GetString("Error"), MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
                         return;
                     }
                 }
@@ -196,7 +196,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                     }
                     catch (InvalidChecksumException)
                     {
-                        MPJ6MessageBox.Show(Globalization.GetString("MsgErrDownloadedFileSHADifference"), Globalization.GetString("Error"), MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                        MPJ6MessageBox.Show(Globalization.GetString("MsgErrDownloadedFileSHA256Difference"), Globalization.GetString("Error"), MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
                         return;
                     }
                 }

@@ -54,7 +54,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                     return;
                 }
 
-                if (terminalId == ENUM_TERMINALS.AllTerminals)
+                if (terminalId == ENUM_TERMINALS.TERMINAL_ALL)
                 {
                     _device.TerminalModuleCommand_SetVolume(terminalId, (int)source.Value);
                     _canSend = false;
@@ -85,14 +85,14 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
         {
             switch (terminalId)
             {
-                case ENUM_TERMINALS.InterpreterA:
-                    return ENUM_TERMINALS.InterpreterA;
-                case ENUM_TERMINALS.InterpreterB:
-                    return ENUM_TERMINALS.InterpreterB;
-                case ENUM_TERMINALS.PrimaryInterpreter:
-                    return ENUM_TERMINALS.PrimaryInterpreter;
-                case ENUM_TERMINALS.SecondaryInterpreter:
-                    return ENUM_TERMINALS.SecondaryInterpreter;
+                case ENUM_TERMINALS.TERMINAL_INTERPRETER3:
+                    return ENUM_TERMINALS.TERMINAL_INTERPRETER3;
+                case ENUM_TERMINALS.TERMINAL_INTERPRETER4:
+                    return ENUM_TERMINALS.TERMINAL_INTERPRETER4;
+                case ENUM_TERMINALS.TERMINAL_INTERPRETER1:
+                    return ENUM_TERMINALS.TERMINAL_INTERPRETER1;
+                case ENUM_TERMINALS.TERMINAL_INTERPRETER2:
+                    return ENUM_TERMINALS.TERMINAL_INTERPRETER2;
                 default:
                     return terminalId;
             }
@@ -107,7 +107,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                 return;
             }
             int volume = terminal.HeadphonesOff ? 0 : terminal.Volume;
-            if (terminalId == ENUM_TERMINALS.AllTerminals)
+            if (terminalId == ENUM_TERMINALS.TERMINAL_ALL)
             {
                 _device.TerminalModuleCommand_SetVolume(terminalId, volume);
                 _canSend = false;

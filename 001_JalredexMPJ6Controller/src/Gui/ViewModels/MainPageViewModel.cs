@@ -347,10 +347,10 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
             // DSP2. Labels are looked up once here, so a later language change does not relabel
             // these entries.
             _dspModes = new List<KeyValuePair<string, ENUM_DSP_MODES>>();
-            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP00_Disabled"), ENUM_DSP_MODES.CANCELLATION_OFF));
-            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP01_Filter"), ENUM_DSP_MODES.FILTER));
-            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP02_DSP1"), ENUM_DSP_MODES.FILTER_AND_DSP1));
-            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP03_DSP2"), ENUM_DSP_MODES.FILTER_AND_DSP2));
+            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP00_Disabled"), ENUM_DSP_MODES.DSP_MODE_NORMAL));
+            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP01_Filter"), ENUM_DSP_MODES.DSP_MODE_BANDPASS));
+            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP02_DSP1"), ENUM_DSP_MODES.DSP_MODE_DSP_NOCHANGE));
+            _dspModes.Add(new KeyValuePair<string, ENUM_DSP_MODES>(Localization.Globalization.GetString("Page_MainPage_Popup_DSP_Btn_DSP03_DSP2"), ENUM_DSP_MODES.DSP_MODE_DSP_MUL2));
         }
 
         void _device_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
@@ -362,10 +362,10 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
 
                 // When a change in EnabledAudioInputs occurs, the following two lines of code ensure that none of the 
                 // system terminals will be configured for listening to an unavailable audio input.
-                SelectedTeam.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.INPUT_CODE_A;
+                SelectedTeam.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.AUDIO_INPUT1;
                 // Input A is used as the fallback for both the selected team and the amplifier in
                 // every case, whatever the new set of enabled inputs contains.
-                Amplifier.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.INPUT_CODE_A;
+                Amplifier.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.AUDIO_INPUT1;
             }
         }
 

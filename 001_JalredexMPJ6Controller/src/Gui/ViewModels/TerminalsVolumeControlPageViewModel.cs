@@ -58,7 +58,7 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
 
             // This entry is created here rather than taken from the device, and it is always
             // appended last in both modes.
-            _terminals.Add(new SwBoardTerminal(NortaTra.ENUM_TERMINALS.SW_BOARD_TERMINAL_ALL, 100));
+            _terminals.Add(new SwBoardTerminal(NortaTra.ENUM_TERMINALS.TERMINAL_ALL, 100));
         }
 
         /// <summary>
@@ -83,7 +83,7 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
                 }                
             }
 
-            _terminals.Add(new SwBoardTerminal(NortaTra.ENUM_TERMINALS.SW_BOARD_TERMINAL_ALL, 100));
+            _terminals.Add(new SwBoardTerminal(NortaTra.ENUM_TERMINALS.TERMINAL_ALL, 100));
         }
 
         #region INotifyPropertyChanged

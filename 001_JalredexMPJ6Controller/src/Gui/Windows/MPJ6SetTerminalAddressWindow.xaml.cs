@@ -34,8 +34,8 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
 
     public class TerminalAddressItem {
       public string Text { get; set; }
-      public ENUM_TERMINALS OddTerminalId { get; set; } = ENUM_TERMINALS.INVALID_TERMINAL_ID_255;
-      public ENUM_TERMINALS EvenTerminalId { get; set; } = ENUM_TERMINALS.INVALID_TERMINAL_ID_255;
+      public ENUM_TERMINALS OddTerminalId { get; set; } = ENUM_TERMINALS.TERMINAL_NONE;
+      public ENUM_TERMINALS EvenTerminalId { get; set; } = ENUM_TERMINALS.TERMINAL_NONE;
     }
 
     public System.Collections.ObjectModel.ObservableCollection<TerminalAddressItem> TerminalAddresses { get;  private set; } = new System.Collections.ObjectModel.ObservableCollection<TerminalAddressItem>();
@@ -61,16 +61,16 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
       // first item
       if (DualTerminal) {
         terminalAddressItem.Text = "N1/N2";
-        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.ODD_TERMINAL_ID1;
-        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.EVEN_TERMINAL_ID2;
+        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.TERMINAL_MASTER1;
+        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.TERMINAL_MASTER2;
       } else if (SingleOddTerminal) {
         terminalAddressItem.Text = "N1";
-        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.ODD_TERMINAL_ID1;
-        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.INVALID_TERMINAL_ID_255;
+        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.TERMINAL_MASTER1;
+        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.TERMINAL_NONE;
       } else if (SingleEvenTerminal) {
         terminalAddressItem.Text = "N2";
-        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.INVALID_TERMINAL_ID_255;
-        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.EVEN_TERMINAL_ID2;
+        terminalAddressItem.OddTerminalId = ENUM_TERMINALS.TERMINAL_NONE;
+        terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.TERMINAL_MASTER2;
       }
       TerminalAddresses.Add(terminalAddressItem);
 
@@ -93,13 +93,13 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
           terminalAddressItem = new TerminalAddressItem() {
             Text = $"{i}",
             OddTerminalId = (ENUM_TERMINALS)(2 + i - 1),
-            EvenTerminalId = ENUM_TERMINALS.INVALID_TERMINAL_ID_255
+            EvenTerminalId = ENUM_TERMINALS.TERMINAL_NONE
           };
           TerminalAddresses.Add(terminalAddressItem);
         } else if (SingleEvenTerminal && (i % 2) == 0) {
           terminalAddressItem = new TerminalAddressItem() {
             Text = $"{i}",
-            OddTerminalId = ENUM_TERMINALS.INVALID_TERMINAL_ID_255,
+            OddTerminalId = ENUM_TERMINALS.TERMINAL_NONE,
             EvenTerminalId = (ENUM_TERMINALS)(2 + i - 1)
           };
           TerminalAddresses.Add(terminalAddressItem);
@@ -136,23 +136,23 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
     private void ProgramTerminalAddress(ENUM_TERMINALS oddAddress, ENUM_TERMINALS evenAddress) {
       this.EnterProgrammingMode();
       var command = new SetAddressTerminalModuleCommand(oddAddress, evenAddress);
-      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_ID_254, command);
+      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_SERVICE, command);
       this.ExitProgrammingMode();
     }
 
     private void EnterProgrammingMode() {
       var command = new EnterProgrammingModeTerminalModuleCommand();
-      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_ID_254, command);
+      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_SERVICE, command);
     }
 
     private void ExitProgrammingMode() {
       var command = new ExitProgrammingModeTerminalModuleCommand();
-      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_ID_254, command);
+      this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_SERVICE, command);
     }
 
     private void GetTerminalAddress() {
       var command = new GetAddressTerminalModuleCommand();
-      var res = this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_ID_254, command);
+      var res = this._terminalCommandSender.SendCommand(ENUM_TERMINALS.TERMINAL_SERVICE, command);
       this.DisplayAddressResponseAndSetCurrentAddress(null, res);
     }
 
@@ -172,10 +172,10 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
 
     private void DisplayAddressResponseAndSetCurrentAddress(string prefix, DeviceResponse res) {
       if (res != null) {
-        if (res.Code == Jalredex.MPJ6Controller.Data.Enums.MPJ6ResponseCodes.CORRECT_DATA_OK_208) {
+        if (res.Code == ENUM_RESPONSES.RESPONSE_DATA) {
           string responseText = "";
 
-          if (res.Data[0] == JalredexCommunicationProtocol.JalredexProtocol.PROTOCOL_203.DI_253) {
+          if (res.Data[0] == (byte)ENUM_TERMINAL_RESPONSES.TERMINAL_RES_DATA) {
             if (prefix != null) { 
               responseText = $"{prefix}: ";
             }
@@ -205,13 +205,13 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
     private string GetTerminalAddressText(ENUM_TERMINALS oddAddress, ENUM_TERMINALS evenAddress) {
       var text = new StringBuilder();
 
-      if (oddAddress != ENUM_TERMINALS.INVALID_TERMINAL_ID_255) {
+      if (oddAddress != ENUM_TERMINALS.TERMINAL_NONE) {
         text.Append(oddAddress);
-        if (evenAddress != ENUM_TERMINALS.INVALID_TERMINAL_ID_255) {
+        if (evenAddress != ENUM_TERMINALS.TERMINAL_NONE) {
           text.Append(" / ");
         }
       } 
-      if (evenAddress != ENUM_TERMINALS.INVALID_TERMINAL_ID_255) {
+      if (evenAddress != ENUM_TERMINALS.TERMINAL_NONE) {
         text.Append(evenAddress);
       }
 

@@ -38,10 +38,10 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
         {
             _settings = SettingsReader.Read();
 
-            _device.Init();
+            _device.Init(_settings);
 
             var configuration = _device.Configuration;
-            if (configuration.IsOem && configuration.OemId == OemId.Tordeza_JalnoNix)
+            if (configuration.IsOem && configuration.OemId == OemId.Tordeza)
             {
                 AppTheme.ChangeTheme(Theme.OEM_Tordeza_Default);
             }
@@ -76,7 +76,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
             var loginPage = new LoginPage(_device, _settings, languageResourceName);
 
             PageSwitcher.pageSwitcher = this;
-            PageSwitcher.Switch(loginPage);
+            PageSwitcher.Switch(loginPage, null);
 
             SetWindowTitle(String.Empty);
         }

@@ -4,7 +4,7 @@ namespace Jalredex.MPJ6Controller.Hardware.Terminals
 {
     public class LectorTerminal : SwBoardTerminal
     {
-        public LectorTerminal() : base(ENUM_TERMINALS.TR_LECTOR, 1)
+        public LectorTerminal() : base(ENUM_TERMINALS.TERMINAL_MASTER2, 1)
         {
         }
     }

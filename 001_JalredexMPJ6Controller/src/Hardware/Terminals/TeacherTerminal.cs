@@ -42,11 +42,11 @@ namespace Jalredex.MPJ6Controller.Hardware.Terminals
         private bool _micToAllTeams;
         #endregion
 
-        public TeacherTerminal():base(NortaTra.ENUM_TERMINALS.TR_TEACHER, 1)
+        public TeacherTerminal():base(NortaTra.ENUM_TERMINALS.TERMINAL_MASTER1, 1)
         {
             MicOn = true;
             _micToAllTeams = false;
-            TeamId = NortaTra.ENUM_GROUPS.GROUP_1;
+            TeamId = NortaTra.ENUM_GROUPS.GROUP1;
         }
     }
 }

@@ -1,4 +1,3 @@
-using Jalredex.MPJ6Controller.Commands;
 using System.Management;
 
 namespace Jalredex.MPJ6Controller.Hardware.UsbDevices

@@ -12,8 +12,7 @@ namespace Jalredex.MPJ6Controller.Helpers.Converters
             var audioInputCode = (ENUM_AUDIO_INPUTS)value;
             switch (audioInputCode)
             {
-                case ENUM_AUDIO_INPUTS.AUDIOIN_ANALOG:
-                case ENUM_AUDIO_INPUTS.AUDIOIN_DANTE:
+                case ENUM_AUDIO_INPUTS.AUDIO_INPUT_NONE:
                     return Visibility.Hidden;
                 default:
                     return Visibility.Visible;

@@ -13,7 +13,6 @@ using NortaTra;
 using NortaTra.DeviceCommands;
 using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
-using Jalredex.MPJ6Controller.Modules.LanguageLaboratory.Students;
 using NortaTra.Terminals.Commands;
 
 namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
@@ -31,7 +30,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         /// <summary>
         /// Stays NONE when the parameterless constructor is used, because ID has no setter.
         /// </summary>
-        private ENUM_GROUPS _id = ENUM_GROUPS.NONE;
+        private ENUM_GROUPS _id = ENUM_GROUPS.GROUP_NONE;
         public ENUM_GROUPS ID
         {
             get { return _id; }
@@ -108,7 +107,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         {
             // Switches the LEDs off on every student terminal, not just this team's, before the
             // per-student mic commands go out.
-            this._device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.ALL_STUDENTS, TerminalLedConstants.LedOff_LedColorMode);
+            this._device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
             
             foreach (GuiStudentTerminal student in this._studentTerminals)
             {

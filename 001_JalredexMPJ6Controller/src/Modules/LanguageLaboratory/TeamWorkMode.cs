@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
 using System.Text;
 using System.Windows.Controls;
-using Jalredex.MPJ6Controller.Gui.Controls.LanguageLaboratory;
+using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
 using Jalredex.MPJ6Controller.Hardware.Terminals;
 using NortaTra;
@@ -26,6 +27,149 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         public TeamWorkModeCollection(IEnumerable<TeamWorkMode> oc)
             : base(oc)
         { }
+    }
+
+    /// <summary>
+    /// A way of dividing the student terminals into teams; the subclasses make the teams and the device
+    /// commands that set them up.
+    /// </summary>
+    public abstract class TeamWorkMode : INotifyPropertyChanged
+    {
+        #region members
+        protected readonly DeviceSingleton _device = DeviceSingleton.Instance;
+        protected readonly GuiStudentTerminalCollection _studentTerminals;
+        protected string _label;
+        protected TeamWorkModeCodes _code;
+        protected ObservableCollection<Team> _teams = new ObservableCollection<Team>();
+        #endregion
+
+        #region properties
+        public string Label
+        {
+            get { return _label; }
+        }
+
+        public TeamWorkModeCodes Code
+        {
+            get { return _code; }
+        }
+
+        public List<Brush> TeamColors { get; protected set; }
+
+        public ObservableCollection<Team> Teams
+        {
+            get { return _teams; }
+            set
+            {
+                if (_teams != value)
+                {
+                    _teams = value;
+                    NotifyPropertyChanged("Teams");
+                }
+            }
+        }
+        #endregion
+
+        #region constructors
+        protected TeamWorkMode(GuiStudentTerminalCollection studentTerminals)
+        {
+            _studentTerminals = studentTerminals;
+        }
+        #endregion
+
+        #region public methods
+        /// <summary>
+        /// Makes the mode's teams and puts every student terminal into the first one.
+        /// </summary>
+        public abstract void Initialize();
+
+        /// <summary>
+        /// Sends the mode's team routing to the main unit.
+        /// </summary>
+        public virtual void Activate()
+        {
+            _device.TerminalModuleCommand_SetIndividualMode(ENUM_TERMINALS.TERMINAL_ALL, ENUM_MODES.MODE_NORMAL);
+            SetTerminalsHeadphonesToTeams();
+            SetAllStudentTerminalsTeamTheyBelongs();
+        }
+        #endregion
+
+        #region protected methods
+        protected ObservableCollection<Team> CreateTeams(int numberOfTeams, List<Brush> teamColors, string teamName, bool appendTeamNumber)
+        {
+            var teams = new ObservableCollection<Team>();
+            for (int i = 0; i < numberOfTeams; i++)
+            {
+                string name = appendTeamNumber ? teamName + " " + (i + 1) : teamName;
+                teams.Add(new Team((ENUM_GROUPS)i, name, ENUM_AUDIO_INPUTS.AUDIO_INPUT1, teamColors[i % teamColors.Count]));
+            }
+            return teams;
+        }
+
+        protected void AddStudentTerminalsToDefaultTeam()
+        {
+            foreach (Team team in _teams)
+            {
+                team.StudentTerminals.Clear();
+            }
+
+            Team defaultTeam = _teams[0];
+            foreach (GuiStudentTerminal terminal in _studentTerminals)
+            {
+                terminal.Team = defaultTeam;
+                defaultTeam.StudentTerminals.Add(terminal);
+            }
+        }
+
+        protected void SetTerminalsHeadphonesToTeams()
+        {
+            foreach (Team team in _teams)
+            {
+                team.SetAllHeadphonesToThisTeam();
+            }
+        }
+
+        protected void SetAllStudentTerminalsTeamTheyBelongs()
+        {
+            foreach (Team team in _teams)
+            {
+                foreach (GuiStudentTerminal terminal in team.StudentTerminals)
+                {
+                    terminal.Team = team;
+                    terminal.Terminal.TeamId = team.ID;
+                }
+            }
+        }
+
+        protected void MoveAllTerminalsToTemporaryTeam(Team temporaryTeam)
+        {
+            foreach (Team team in _teams)
+            {
+                foreach (GuiStudentTerminal terminal in team.StudentTerminals)
+                {
+                    terminal.Team = temporaryTeam;
+                    temporaryTeam.StudentTerminals.Add(terminal);
+                }
+                team.StudentTerminals.Clear();
+            }
+        }
+
+        protected void SortAllStudentTerminals()
+        {
+            foreach (Team team in _teams)
+            {
+                team.SortStudents();
+            }
+        }
+
+        protected void NotifyPropertyChanged(string propertyName)
+        {
+            if (PropertyChanged != null)
+                PropertyChanged(this, new PropertyChangedEventArgs(propertyName));
+        }
+        #endregion
+
+        public event PropertyChangedEventHandler PropertyChanged;
     }
 
     public class TeamWorkModeIndividual : TeamWorkMode
@@ -69,7 +213,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
 
             //if on student terminal that button will be pressed, that terminal will generate change events
             //to overwrite previous settings:
-            _device.TerminalModuleCommand_SetIndividualMode(ENUM_TERMINALS.ALL_softphone_FK_none_FP, ENUM_MODES.MODE_INDIVIDUAL);
+            _device.TerminalModuleCommand_SetIndividualMode(ENUM_TERMINALS.TERMINAL_ALL, ENUM_MODES.MODE_INDIVIDUAL_WORK);
             SetAllStudentTerminalsTeamTheyBelongs();
         }
         #endregion
@@ -126,7 +270,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         public void DivideIntoTeams(bool isRandom, int maxTerminalsPerTeam = 0)
         {
             Random rnd = new Random(Environment.TickCount);
-            Team temporaryTeam = new Team(ENUM_GROUPS.GROUP_9, "Temporary", ENUM_AUDIO_INPUTS.INPUT_SOURCE_NONE, Team.TEMPORARY_TEAM_COLOR);
+            Team temporaryTeam = new Team(ENUM_GROUPS.GROUP9, "Temporary", ENUM_AUDIO_INPUTS.AUDIO_INPUT_NONE, Team.TEMPORARY_TEAM_COLOR);
             MoveAllTerminalsToTemporaryTeam(temporaryTeam); //reset teams
 
             List<GuiStudentTerminal> temporaryTeamTerminals = new List<GuiStudentTerminal>(temporaryTeam.StudentTerminals.OrderBy(s => s.Number));

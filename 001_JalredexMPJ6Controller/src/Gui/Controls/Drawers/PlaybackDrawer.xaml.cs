@@ -1,4 +1,3 @@
-using Jalredex.MPJ6Controller.Configuration.Sound;
 using Jalredex.MPJ6Controller.Configuration.User;
 using Jalredex.MPJ6Controller.Gui.Controls.AudioControls;
 using Jalredex.MPJ6Controller.Hardware.AudioDevices;

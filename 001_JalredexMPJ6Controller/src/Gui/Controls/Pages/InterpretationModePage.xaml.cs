@@ -16,8 +16,8 @@ using Jalredex.MPJ6Controller.Gui.ViewModels;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using Jalredex.MPJ6Controller.Hardware.Terminals;
 using Jalredex.MPJ6Controller.Localization;
-using Language = MPJ6Controller.Classes.Language;
-using LanguageCollection = MPJ6Controller.Classes.LanguageCollection;
+using Language = Jalredex.MPJ6Controller.Modules.LanguageLaboratory.Language;
+using LanguageCollection = Jalredex.MPJ6Controller.Modules.LanguageLaboratory.LanguageCollection;
 using MessageBox = Jalredex.MPJ6Controller.Gui.MessageBoxes.MPJ6MessageBox;
 using InterpretationModePageSettings = Jalredex.MPJ6Controller.Properties.InterpretationModePage;
 
@@ -99,27 +99,27 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void InitLanguages()
         {
-            var original = new Language(NortaTra.ENUM_GROUPS.Team0, Globalization.GetString("Original"), InterpretationModePageSettings.Default.LanguageNames[0]);
+            var original = new Language(NortaTra.ENUM_GROUPS.GROUP1, Globalization.GetString("Original"), InterpretationModePageSettings.Default.LanguageNames[0]);
             _languages.Add(original);
-            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.DUAL || 
-                _device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.QUAD)
+            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_2LANG_2930 || 
+                _device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730)
             {
-                var interpreter1 = new Language(NortaTra.ENUM_GROUPS.Team1, Globalization.GetString("Interpreter") + " 1", InterpretationModePageSettings.Default.LanguageNames[1]);
+                var interpreter1 = new Language(NortaTra.ENUM_GROUPS.GROUP2, Globalization.GetString("Interpreter") + " 1", InterpretationModePageSettings.Default.LanguageNames[1]);
                 _languages.Add(interpreter1);
                 interpreter1.StudentTerminals = new GuiStudentTerminalCollection();
 
-                var interpreter2 = new Language(NortaTra.ENUM_GROUPS.Team2, Globalization.GetString("Interpreter") + " 2", InterpretationModePageSettings.Default.LanguageNames[2]);
+                var interpreter2 = new Language(NortaTra.ENUM_GROUPS.GROUP3, Globalization.GetString("Interpreter") + " 2", InterpretationModePageSettings.Default.LanguageNames[2]);
                 _languages.Add(interpreter2);
                 interpreter2.StudentTerminals = new GuiStudentTerminalCollection();
             }
 
-            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.QUAD)
+            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730)
             {
-                var interpreter3 = new Language(NortaTra.ENUM_GROUPS.Team3, Globalization.GetString("Interpreter") + " 3", InterpretationModePageSettings.Default.LanguageNames[3]);
+                var interpreter3 = new Language(NortaTra.ENUM_GROUPS.GROUP4, Globalization.GetString("Interpreter") + " 3", InterpretationModePageSettings.Default.LanguageNames[3]);
                 _languages.Add(interpreter3);
                 interpreter3.StudentTerminals = new GuiStudentTerminalCollection();
 
-                var interpreter4 = new Language(NortaTra.ENUM_GROUPS.Team4, Globalization.GetString("Interpreter") + " 4", InterpretationModePageSettings.Default.LanguageNames[4]);
+                var interpreter4 = new Language(NortaTra.ENUM_GROUPS.GROUP5, Globalization.GetString("Interpreter") + " 4", InterpretationModePageSettings.Default.LanguageNames[4]);
                 _languages.Add(interpreter4);
                 interpreter4.StudentTerminals = new GuiStudentTerminalCollection();
             }
@@ -158,24 +158,24 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             var speaker1 = _viewModel.Speaker1;
             speaker1.MicOn = true;
             speaker1.ConnectedToTeams = 1u;
-            speaker1.TeamId = NortaTra.ENUM_GROUPS.Team0;
+            speaker1.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
             _device.SetMasterTerminalMicOn(speaker1.ID, speaker1.ConnectedToTeams);
             _device.SetMasterTerminalHeadphonesTeam(speaker1, true);
             var speaker2 = _viewModel.Speaker2;
             speaker2.MicOn = true;
             speaker2.ConnectedToTeams = 1u;
-            speaker2.TeamId = NortaTra.ENUM_GROUPS.Team0;
+            speaker2.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
             _device.SetMasterTerminalMicOn(speaker2.ID, speaker2.ConnectedToTeams);
             _device.SetMasterTerminalHeadphonesTeam(speaker2, true);
             
-            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.DUAL ||
-                _device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.QUAD)
+            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_2LANG_2930 ||
+                _device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730)
             {
                 var interpreter1 = _viewModel.Interpreter1;
                 interpreter1.MicOn = true;
                 interpreter1.ConnectedToTeams = 2u;
 
-                interpreter1.TeamId = NortaTra.ENUM_GROUPS.Team0;
+                interpreter1.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
                 _device.SetMasterTerminalMicOn(interpreter1.ID, interpreter1.ConnectedToTeams);
                 _device.SetMasterTerminalHeadphonesTeam(interpreter1, false);
 
@@ -183,18 +183,18 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 interpreter2.MicOn = true;
                 interpreter2.ConnectedToTeams = 4u;
 
-                interpreter2.TeamId = NortaTra.ENUM_GROUPS.Team0;
+                interpreter2.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
                 _device.SetMasterTerminalMicOn(interpreter2.ID, interpreter2.ConnectedToTeams);
                 _device.SetMasterTerminalHeadphonesTeam(interpreter2, false);
             }
 
-            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.QUAD)
+            if (_device.SimultanousInterpretationMode == NortaTra.ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730)
             {
                 var interpreter3 = _viewModel.Interpreter3;
                 interpreter3.MicOn = true;
                 interpreter3.ConnectedToTeams = 8u;
 
-                interpreter3.TeamId = NortaTra.ENUM_GROUPS.Team0;
+                interpreter3.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
                 _device.SetMasterTerminalMicOn(interpreter3.ID, interpreter3.ConnectedToTeams);
                _device.SetMasterTerminalHeadphonesTeam(interpreter3, false);
 
@@ -202,7 +202,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 interpreter4.MicOn = true;
                 interpreter4.ConnectedToTeams = 16u;
 
-                interpreter4.TeamId = NortaTra.ENUM_GROUPS.Team0;
+                interpreter4.TeamId = NortaTra.ENUM_GROUPS.GROUP1;
                 _device.SetMasterTerminalMicOn(interpreter4.ID, interpreter4.ConnectedToTeams);
                 _device.SetMasterTerminalHeadphonesTeam(interpreter4, false);
             }

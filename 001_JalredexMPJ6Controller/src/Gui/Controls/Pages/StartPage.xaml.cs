@@ -35,7 +35,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 			this.InitializeComponent();
 
 			this.Button_LanguageLearning.Visibility = Visibility.Visible;
-			this.Button_SimultaneousInterpretation.Visibility = this._device.SimultanousInterpretationMode != ENUM_SIM_INTERPRETATION_MODE.NONE ||
+			this.Button_SimultaneousInterpretation.Visibility = this._device.SimultanousInterpretationMode != ENUM_SIM_INTERPRETATION_MODE.STM_NONE ||
 			                                                    MainWindow.DemoMode
 				? Visibility.Visible
 				: Visibility.Hidden;

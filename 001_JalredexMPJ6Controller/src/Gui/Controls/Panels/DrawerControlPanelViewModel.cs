@@ -4,7 +4,6 @@
  * raises PropertyChanged.
  */
 using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
-using Jalredex.MPJ6Controller.Gui.Controls.Windows;
 using NortaTra;
 using System;
 using System.Runtime.CompilerServices;

@@ -1,4 +1,3 @@
-using Jalredex.MPJ6Controller.Gui.Elements;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using System.Windows;
 using System.Windows.Controls;

@@ -5,7 +5,6 @@
  * SetProperty. The selected mode and the debug flag are plain auto-properties and raise no change
  * event when set.
  */
-using Jalredex.MPJ6Controller.Gui.Controls.Windows;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using Jalredex.MPJ6Controller.Localization;
 using NortaTra;
@@ -41,9 +40,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Panels
 
             SimultaneousInterpretationModes = new List<KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>>()
             {
-                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_NONE"), ENUM_SIM_INTERPRETATION_MODE.SIM_INTERPRETATION_NONE),
-                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_2LANG_2930"), ENUM_SIM_INTERPRETATION_MODE.SIM_INTERPRETATION_2LANG_2930),
-                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_4LANG_2730"), ENUM_SIM_INTERPRETATION_MODE.SIM_INTERPRETATION_4LANG_2730),
+                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_NONE"), ENUM_SIM_INTERPRETATION_MODE.STM_NONE),
+                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_2LANG_2930"), ENUM_SIM_INTERPRETATION_MODE.STM_2LANG_2930),
+                new KeyValuePair<string, ENUM_SIM_INTERPRETATION_MODE>(Globalization.GetString("STM_4LANG_2730"), ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730),
             };
 
             // Both values are read from _configuration only here, at construction; nothing in this

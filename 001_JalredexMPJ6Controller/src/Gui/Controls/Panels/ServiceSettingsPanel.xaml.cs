@@ -43,11 +43,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Panels
             {
                 var terminalName = IndexToTerminalName(i);
                 var terminalIsPresent = (ENUM_TERMINAL_RESPONSES)terminalResponses[i];
-                result[i] = new ConnectedTerminalInfo()
-                {
-                    IDText = terminalName,
-                    Availability = terminalIsPresent
-                };
+                result[i] = new ConnectedTerminalInfo(terminalName, terminalIsPresent);
                 mask <<= 1;
             }
             _viewModel.ConnectedTerminals = result;

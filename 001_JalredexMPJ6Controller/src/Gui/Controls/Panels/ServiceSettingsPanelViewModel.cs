@@ -5,10 +5,8 @@
  * selected speed is an auto-property set once in the constructor and raises no change event.
  */
 using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
-using Jalredex.MPJ6Controller.Gui.Controls.Windows;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using Jalredex.MPJ6Controller.Localization;
-using Jalredex.MPJ6Controller.Service;
 using NortaTra;
 using System;
 using System.Collections.Generic;

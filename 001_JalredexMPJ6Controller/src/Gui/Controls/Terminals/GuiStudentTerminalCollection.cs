@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
-using static NortaTra.NortaTra;
+using NortaTra;
 
 namespace Jalredex.MPJ6Controller.Gui.Controls.Terminals
 {
@@ -21,11 +21,11 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Terminals
             {
                 switch (Response)
                 {
-                    case ENUM_TERMINAL_RESPONSES.MIC_AND_VOLUME_OK: return _connectedBrush;
-                    case ENUM_TERMINAL_RESPONSES.INFO_AVAIL: return _warningBrush;
-                    case ENUM_TERMINAL_RESPONSES.NO_TERMINAL: return _disconnectedBrush;
-                    case ENUM_TERMINAL_RESPONSES.VOLUME_OK: return _connectedBrush;
-                    case ENUM_TERMINAL_RESPONSES.VOLUME_NOT_OK: return _warningBrush;
+                    case ENUM_TERMINAL_RESPONSES.TERMINAL_RES_ACK: return _connectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.TERMINAL_RES_INVALID_VALUE: return _warningBrush;
+                    case ENUM_TERMINAL_RESPONSES.TERMINAL_NO_RESPONSE: return _disconnectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.TERMINAL_RES_DATA: return _connectedBrush;
+                    case ENUM_TERMINAL_RESPONSES.TERMINAL_RES_ERROR: return _warningBrush;
                     default: return _disconnectedBrush;
                 }
             }
@@ -35,7 +35,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Terminals
         {
             Name = name;
             Response = response;
-            IsConnected = (response == ENUM_TERMINAL_RESPONSES.MIC_AND_VOLUME_OK);
+            IsConnected = (response == ENUM_TERMINAL_RESPONSES.TERMINAL_RES_ACK);
         }
     }
 
