@@ -81,6 +81,10 @@ namespace Jalredex.MPJ6Controller.FileSystem
                         string value = val.ToString();
                         Values.Add(value);
                         val.Clear();
+                        if (charPos == lineLengthMinusOne)
+                        {
+                            Values.Add(string.Empty);
+                        }
                     }
                     else if (textQualifier == '\0')
                     {

@@ -12,14 +12,22 @@ namespace Jalredex.MPJ6Controller.FileSystem
 
         public static void Write(string filename, object obj)
         {
-            string[] lines = ConvertObjectToCSV(obj);
+            Write(filename, obj, CsvFileDefinitions.ColumnNames);
+        }
+
+        /// <summary>
+        /// Writes with the given header row names (the program passes CsvFileDefinitions.ColumnNames).
+        /// </summary>
+        public static void Write(string filename, object obj, string[] columnNames)
+        {
+            string[] lines = ConvertObjectToCSV(obj, columnNames);
             File.WriteAllLines(filename, lines);
         }
 
-        private static string[] ConvertObjectToCSV(object obj)
+        private static string[] ConvertObjectToCSV(object obj, string[] columnNames)
         {
             List<string> lines = new List<string>();
-            lines.Add(GetHeadline());
+            lines.Add(GetHeadline(columnNames));
             if (obj.GetType() == typeof(Student))
             {
                 lines.Add(ConvertStudentToCSV(obj as Student));
@@ -39,14 +47,14 @@ namespace Jalredex.MPJ6Controller.FileSystem
             return lines.ToArray();
         }
 
-        private static string GetHeadline()
+        private static string GetHeadline(string[] columnNames)
         {
             StringBuilder csv = new StringBuilder();
-            csv.Append(CsvFileDefinitions.ColumnNames[0]);
+            csv.Append(columnNames[0]);
             csv.Append(FieldSeparator);
-            csv.Append(CsvFileDefinitions.ColumnNames[1]);
+            csv.Append(columnNames[1]);
             csv.Append(FieldSeparator);
-            csv.Append(CsvFileDefinitions.ColumnNames[2]);
+            csv.Append(columnNames[2]);
             return csv.ToString();
         }
 

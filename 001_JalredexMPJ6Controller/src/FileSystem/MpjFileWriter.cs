@@ -20,13 +20,6 @@ namespace Jalredex.MPJ6Controller.FileSystem
                     ser.Serialize(inputCryptoStream, obj, emptyNs);
                 }
             }
-            using (FileStream inputStream = File.Open(filename + ".txt", FileMode.Create))
-            {
-                XmlSerializer ser = new XmlSerializer(obj.GetType());
-                XmlSerializerNamespaces emptyNs = new XmlSerializerNamespaces();
-                emptyNs.Add("", "");
-                ser.Serialize(inputStream, obj, emptyNs);
-            }
         }
     }
 }

@@ -5,6 +5,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
     using System;
     using System.IO;
     using System.Runtime.CompilerServices;
+    using System.Text;
     using System.Xml;
     using System.Xml.Serialization;
 
@@ -12,15 +13,24 @@ namespace Jalredex.MPJ6Controller.FileSystem
     {
         public static object Read(string filename, Type type)
         {
+            return Read(filename, type, Localization.Globalization.GetString("ImportedClass"));
+        }
+
+        /// <summary>
+        /// Reads a .sou file (windows-1250); an imported class gets the given name.
+        /// </summary>
+        public static object Read(string filename, Type type, string importedClassName)
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             XmlSerializer serialiser = new XmlSerializer(typeof(SOUData));
             using (XmlReader reader = XmlReader.Create(filename))
             {
                 SOUData data = (SOUData)serialiser.Deserialize(reader);
-                return ConvertSouToObject(data, type);
+                return ConvertSouToObject(data, type, importedClassName);
             }
         }
 
-        private static object ConvertSouToObject(SOUData sou, Type type)
+        private static object ConvertSouToObject(SOUData sou, Type type, string importedClassName)
         {
             if (type == typeof(Student))
             {
@@ -32,7 +42,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
             else if (type == typeof(ClassGroup))
             {
                 DeviceSingleton device = DeviceSingleton.Instance;
-                ClassGroup group = new ClassGroup(Localization.Globalization.GetString("ImportedClass"), device.NumberOfTerminals);
+                ClassGroup group = new ClassGroup(importedClassName, device.NumberOfTerminals);
 
                 int freeTerminalNumber = 1;
                 foreach (SOUStudent souStudent in sou.Students)

@@ -13,6 +13,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
         public static void Write(string filename, object obj)
         {
             SOUData soudata = ConvertObjectToSou(obj);
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             XmlWriterSettings settings = new XmlWriterSettings()
             {
                 Indent = true,

@@ -4,7 +4,7 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
 {
     public class ClassGroupDatabaseReader
     {
-        internal static ClassGroupDatabase Read(string fileName)
+        public static ClassGroupDatabase Read(string fileName)
         {
             var database = MpjFileReader.Read(fileName, typeof(ClassGroupDatabase)) as ClassGroupDatabase;          
             database.IsModified = false;

@@ -4,7 +4,7 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
 {
     public class ClassGroupDatabaseWriter
     {
-        internal static void Write(string fileName, ClassGroupDatabase database)
+        public static void Write(string fileName, ClassGroupDatabase database)
         {
             MpjFileWriter.Write(fileName, database);
             database.IsModified = false;

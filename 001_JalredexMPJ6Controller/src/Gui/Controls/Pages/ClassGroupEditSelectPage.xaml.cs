@@ -246,6 +246,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void button_ExportClassGroup_Click(object sender, RoutedEventArgs e)
         {
+            CopyTempStudentsToClassGroupInDatabase(_viewModel.SelectedClassGroup);
             SaveClassGroup(_viewModel.SelectedClassGroup);
         }
         #endregion // ClassGroup
@@ -476,6 +477,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             }
             _viewModel.StudentDataBorderVisibility = Visibility.Visible;
             Student student = selectedStudentTerminal.Student;
+            radioButton_StudentSexUnspecified.IsChecked = student.Sex == Sex.Unspecified;
+            radioButton_StudentSexMale.IsChecked = student.Sex == Sex.Male;
+            radioButton_StudentSexFemale.IsChecked = student.Sex == Sex.Female;
             if (string.IsNullOrWhiteSpace(student.FirstName) && string.IsNullOrWhiteSpace(student.LastName))
             {
                 _viewModel.ExportStudentButtonVisibility = Visibility.Hidden;
@@ -488,6 +492,14 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void listView_Students_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
+        }
+
+        private void radioButton_StudentSex_Checked(object sender, RoutedEventArgs e)
+        {
+            if (_viewModel.SelectedStudentTerminal != null)
+            {
+                _viewModel.SelectedStudentTerminal.Student.Sex = (Sex)((RadioButton)sender).Tag;
+            }
         }
 
         #region DragNDrop
@@ -863,7 +875,6 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 }
                 else if (dlgResult == MessageBoxResult.No)
                 {
-                    LoadDatabase();
                     return true;
                 }
                 return false;
