@@ -218,6 +218,7 @@ namespace MainUnit
                     s.Resets++;
                     return Ack;
                 case ENUM_COMMANDS.CMD_INITIALIZE:
+                    s.Initializations++;
                     return Ack;
                 case ENUM_COMMANDS.CMD_CONFIGURATION_GET:
                     return GetConfiguration((ENUM_HARDWARE_CONFIG_PARAMS)p[0], p);

@@ -87,6 +87,11 @@ namespace MainUnit
         public int Resets { get; set; }
 
         /// <summary>
+        /// Number of CMD_INITIALIZE commands (soft resets) received.
+        /// </summary>
+        public int Initializations { get; set; }
+
+        /// <summary>
         /// Test hook: when set, the next bootloader block is refused (NAK) as if its sum were wrong; then cleared.
         /// </summary>
         public bool RefuseNextBlock { get; set; }

@@ -9,15 +9,20 @@ namespace Jalredex.MPJ6Controller.Configuration
 	{
 		public static Settings Read()
 		{
+			return Read(App.SettingsFileName);
+		}
+
+		public static Settings Read(string fileName)
+		{
 			Settings settings;
-            if (!File.Exists(App.SettingsFileName))
+            if (!File.Exists(fileName))
             {
                 settings = new Settings();
-                SettingsWriter.Write(settings);
+                SettingsWriter.Write(settings, fileName);
             }
             else
             {
-                settings = (Settings)MpjFileReader.Read(App.SettingsFileName, typeof(Settings));
+                settings = (Settings)MpjFileReader.Read(fileName, typeof(Settings));
             }
 
             if (settings.AudioInputs.Count == 0)
@@ -25,6 +30,7 @@ namespace Jalredex.MPJ6Controller.Configuration
                 Settings.InitializeDefaultAudioInputs(settings);
             }
             Settings.InitAudioInputSettingsPropertyChanged(settings);
+            settings.ClearIsModified();
 
             return settings;
 		}

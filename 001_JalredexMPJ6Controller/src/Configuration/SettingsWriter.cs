@@ -11,17 +11,27 @@ namespace Jalredex.MPJ6Controller.Configuration
 	{
 		public static void Write(Settings settings)
 		{
+			Write(settings, App.SettingsFileName);
+		}
+
+		public static void Write(Settings settings, string fileName)
+		{
 			try
 			{
-				MpjFileWriter.Write(App.SettingsFileName, settings);
+				MpjFileWriter.Write(fileName, settings);
 
 				settings.ClearIsModified();
 			}
 			catch (Exception)
 			{
-				MPJ6MessageBox.Show(Globalization.GetString("MsgErrUserAccountsDatabaseWrite"),
-					"", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+				ShowWriteError();
 			}
+		}
+
+		private static void ShowWriteError()
+		{
+			MPJ6MessageBox.Show(Globalization.GetString("MsgErrSettingsWrite"),
+				"", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
 		}
 	}
 }

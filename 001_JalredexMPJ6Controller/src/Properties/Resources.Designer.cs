@@ -734,6 +734,12 @@ namespace Jalredex.MPJ6Controller.Properties {
             }
         }
         
+        public static string MsgErrSettingsWrite {
+            get {
+                return ResourceManager.GetString("MsgErrSettingsWrite", resourceCulture);
+            }
+        }
+        
         public static string MsgErrUserAccountsDatabaseWrite {
             get {
                 return ResourceManager.GetString("MsgErrUserAccountsDatabaseWrite", resourceCulture);

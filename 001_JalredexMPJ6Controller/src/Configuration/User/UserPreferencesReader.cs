@@ -9,5 +9,10 @@ namespace Jalredex.MPJ6Controller.Configuration.User
 		{
 			return (UserPreferences)MpjFileReader.Read(UserPreferencesWriter.GetPreferencesFilePath(userId), typeof(UserPreferences));
 		}
+
+		public static UserPreferences Read(long userId, string folder)
+		{
+			return (UserPreferences)MpjFileReader.Read(UserPreferencesWriter.GetPreferencesFilePath(userId, folder), typeof(UserPreferences));
+		}
 	}
 }

@@ -118,7 +118,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
             {
                 if (slider.DataContext is AudioInput audioInput)
                 {
-                    _device.SetAudioInputVolume(audioInput.Code, audioInput.Volume);
+                    _device.SetAudioInputVolume(audioInput.Code, (int)e.NewValue);
                 }
             }
         }

@@ -162,8 +162,8 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
 
             if (mainWindow != null)
             {
-                //System culture must be called before setting TitleName, because culture information is stored in title name
-                Globalization.SetCulture(Globalization.GetSystemLanguage());
+                //Culture from the settings must be set before setting TitleName, because culture information is stored in title name
+                Globalization.SetCulture(Globalization.ReadCultureFromSettings());
                 mainWindow.SetWindowTitle("");
             }
         }

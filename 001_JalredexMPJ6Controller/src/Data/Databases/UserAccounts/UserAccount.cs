@@ -129,9 +129,9 @@ namespace Jalredex.MPJ6Controller.Data.Databases.UserAccounts
             else
             {
                 DateTime timeStamp = DateTime.Now;
-                id += (timeStamp.Year) * 10000000000000;
-                id += (timeStamp.Month) * 100000000000;
-                id += (timeStamp.Day) * 1000000000;
+                id += (long)timeStamp.Year * 10000000000000;
+                id += (long)timeStamp.Month * 100000000000;
+                id += (long)timeStamp.Day * 1000000000;
                 id += (timeStamp.Hour) * 10000000;
                 id += (timeStamp.Minute) * 100000;
                 id += (timeStamp.Second) * 1000;

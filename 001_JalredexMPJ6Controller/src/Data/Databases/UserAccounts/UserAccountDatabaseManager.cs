@@ -27,6 +27,8 @@ namespace Jalredex.MPJ6Controller.Data.Databases.UserAccounts
 
         private Dictionary<AccountType, string> _accountTypeDictionary;
 
+        private readonly string _databaseFileName;
+
         private UserAccount _loggedUser = UserAccount.Empty;
         public UserAccount LoggedUser
         {
@@ -56,36 +58,37 @@ namespace Jalredex.MPJ6Controller.Data.Databases.UserAccounts
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public UserAccountDatabaseManager()
+        public UserAccountDatabaseManager() : this(App.UserAccountsDataBaseFileName)
         {
+        }
+
+        public UserAccountDatabaseManager(string databaseFileName)
+        {
+            _databaseFileName = databaseFileName;
             LoggedUser = UserAccount.Empty;
-            _accountTypeDictionary = new Dictionary<AccountType, string>();
-            _accountTypeDictionary.Add(AccountType.Standard, GetString("StandardUser"));
-            _accountTypeDictionary.Add(AccountType.Guest, GetString("Guest"));
-            _accountTypeDictionary.Add(AccountType.Administrator, GetString("Administrator"));
         }
 
         #region Methodes
 
         public void LoadDatabase()
         {
-            if (File.Exists(App.UserAccountsDataBaseFileName))
+            if (File.Exists(_databaseFileName))
             {
                 try
                 {
-                    _database = (UserAccountDatabase)MpjFileReader.Read(App.UserAccountsDataBaseFileName, typeof(UserAccountDatabase));
+                    _database = (UserAccountDatabase)MpjFileReader.Read(_databaseFileName, typeof(UserAccountDatabase));
                 }
                 catch (System.InvalidOperationException)
                 {
-                    MPJ6MessageBox.Show(GetString("MsgErrDatabaseReadingError"), "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                    ShowError("MsgErrDatabaseReadingError");
                 }
                 catch (System.IO.FileNotFoundException)
                 {
-                    MPJ6MessageBox.Show(GetString("MsgErrDatabaseReadingIgnoreError"), "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                    ShowError("MsgErrDatabaseReadingIgnoreError");
                 }
                 catch (Exception)
                 {
-                    MPJ6MessageBox.Show(GetString("MsgErrDatabaseReadingIgnoreError"), "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                    ShowError("MsgErrDatabaseReadingIgnoreError");
                 }
                 if (_database.IsEmpty) // In case of initial reading error
                 {
@@ -124,17 +127,27 @@ namespace Jalredex.MPJ6Controller.Data.Databases.UserAccounts
         {
             try
             {
-                MpjFileWriter.Write(App.UserAccountsDataBaseFileName, _database);
+                MpjFileWriter.Write(_databaseFileName, _database);
                 _database.IsModified = false;
             }
             catch (Exception)
             {
-                MPJ6MessageBox.Show(GetString("MsgErrUserAccountsDatabaseWrite"), "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                ShowError("MsgErrUserAccountsDatabaseWrite");
             }
+        }
+
+        private static void ShowError(string key)
+        {
+            MPJ6MessageBox.Show(GetString(key), "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
         }
 
         public bool VerifyUser(string user, string password)
         {
+            if (string.IsNullOrEmpty(user))
+            {
+                return false;
+            }
+
             string decodedManufacturerName = Encoding.UTF8.GetString(Convert.FromBase64String(ManufacturerName));
             string decodedManufacturerPassword = Encoding.UTF8.GetString(Convert.FromBase64String(ManufacturerPassword));
 
@@ -187,6 +200,13 @@ namespace Jalredex.MPJ6Controller.Data.Databases.UserAccounts
 
         public Dictionary<AccountType, string> GetAccountTypes()
         {
+            if (_accountTypeDictionary == null)
+            {
+                _accountTypeDictionary = new Dictionary<AccountType, string>();
+                _accountTypeDictionary.Add(AccountType.Standard, GetString("StandardUser"));
+                _accountTypeDictionary.Add(AccountType.Guest, GetString("Guest"));
+                _accountTypeDictionary.Add(AccountType.Administrator, GetString("Administrator"));
+            }
             return _accountTypeDictionary;
         }
 

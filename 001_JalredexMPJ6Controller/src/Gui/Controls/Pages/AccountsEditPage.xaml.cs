@@ -233,7 +233,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
         private void textBox_UserName_TextChanged(object sender, TextChangedEventArgs e)
         {
             int caretIndex = TextBox_UserName.SelectionStart;
-            TextBox_UserName.Text = StringHelper.RemoveNotAllowedCharactersFromUserName(TextBox_UserName.Text);
+            TextBox_UserName.SetCurrentValue(TextBox.TextProperty, StringHelper.RemoveNotAllowedCharactersFromUserName(TextBox_UserName.Text));
             TextBox_UserName.SelectionStart = caretIndex;
         }
 
