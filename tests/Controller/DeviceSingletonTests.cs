@@ -40,5 +40,52 @@ namespace MPJ6Tests.Controller
             Assert.Equal(device.NumberOfTerminals, device.StudentTerminals.Count);
             Assert.Equal(2, device.MasterTerminals.Count);
         }
+
+        [Fact]
+        public void InitOverUsbReadsTheSerialNumberAndVersion()
+        {
+            var device = DeviceSingleton.Instance;
+
+            device.Init(new Settings { IsWiFiEnabled = false });
+
+            Assert.True(device.IsUsbConnectionActive);
+            Assert.Equal(_unit.State.SerialNumber, device.SerialNumber);
+            Assert.Equal(_unit.State.FirmwareVersion, device.Version);
+        }
+
+        [Fact]
+        public void InitOverTcpReadsTheSerialNumberAndVersion()
+        {
+            Environment.SetEnvironmentVariable(FTD2XX_NET.FTDI.MAINUNIT_VARIABLE, null);
+            var device = DeviceSingleton.Instance;
+
+            try
+            {
+                device.Init(new Settings { IsWiFiEnabled = true, NetworkLocalIP = MainUnitFixture.TcpAddress });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(FTD2XX_NET.FTDI.MAINUNIT_VARIABLE, _unit.RawAddress);
+            }
+
+            Assert.True(device.IsConnected);
+            Assert.False(device.IsUsbConnectionActive);
+            Assert.Equal(_unit.State.SerialNumber, device.SerialNumber);
+            Assert.Equal(_unit.State.FirmwareVersion, device.Version);
+        }
+
+        [Fact]
+        public void MasterTerminalMicReachesTheUnit()
+        {
+            var device = DeviceSingleton.Instance;
+            device.Init(new Settings { IsWiFiEnabled = false });
+
+            device.SetMasterTerminalMicOn(ENUM_TERMINALS.TERMINAL_MASTER1, 0x0005);
+
+            lock (_unit.State)
+            {
+                Assert.Equal(0x0005, _unit.State.MasterMicrophoneGroups[(int)ENUM_TERMINALS.TERMINAL_MASTER1]);
+            }
+        }
     }
 }
