@@ -90,7 +90,11 @@ namespace NortaTra
         {
             _context = SynchronizationContext.Current;
 
-            Thread worker = new Thread(() => Raise(() => WritingFirmwareFinished?.Invoke(WriteBlocks(binData))));
+            Thread worker = new Thread(() =>
+            {
+                Result result = WriteBlocks(binData);
+                Raise(() => WritingFirmwareFinished?.Invoke(result));
+            });
             worker.IsBackground = true;
             worker.Start();
         }

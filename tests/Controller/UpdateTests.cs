@@ -8,6 +8,7 @@ using Xunit;
 
 namespace MPJ6Tests.Controller
 {
+    [Collection("MainUnit")]
     public class UpdateTests
     {
         private const string Manifest =

@@ -259,7 +259,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                 try
                 {
                     MPJ6UtilitiesLibrary.EncryptedFile.DecryptFileAndReplace(fileName);
-                    System.Diagnostics.Process.Start(fileName);
+                    System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(fileName) { UseShellExecute = true });
                     System.Environment.Exit(0);
                 }
                 catch (Exception)
