@@ -39,17 +39,23 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
         public event RecordingTimeChangedDelegate RecordingTimeChanged;
         public event RecordingBlinkChangedDelegate RecordingBlinkChanged;
 
-        public MultitrackRecorder(TerminalCollection terminals) {
-            ChannelCount = DEFAULT_CHANNEL_COUNT;
-            SingleFile = false;
-            RecordingFolder = "";
-
+        public MultitrackRecorder(TerminalCollection terminals) : this(new List<MultitrackRecorderChannel>()) {
             _timer = new DispatcherTimer();
             _timer.Interval = TimeSpan.FromMilliseconds(TIMER_INTERVAL);
             _timer.Tick += OnTimerTick;
 
-            Channels = new List<MultitrackRecorderChannel>();
             InitChannels(terminals);
+        }
+
+        /// <summary>
+        /// Rejestrator dla podanych kanałów, bez zegara nagrywania (zapis kanałów do plików).
+        /// </summary>
+        internal MultitrackRecorder(List<MultitrackRecorderChannel> channels) {
+            ChannelCount = DEFAULT_CHANNEL_COUNT;
+            SingleFile = false;
+            RecordingFolder = "";
+
+            Channels = channels;
         }
 
         /// <summary>
@@ -116,7 +122,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
             _timer.Start();
         }
 
-        private void CreateWriters(List<MultitrackRecorderChannel> channels, int recordChannelCount, bool singleFile) {
+        internal void CreateWriters(List<MultitrackRecorderChannel> channels, int recordChannelCount, bool singleFile) {
             CreateDateSubDir(RecordingFolder);
             if (singleFile) {
                 string STR = STR_MULTITRACK;
@@ -130,8 +136,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
             } else {
                 string STR = STR_TRACK;
                 _writers = new WaveFileWriter[recordChannelCount];
-                for (var i = 0; i < recordChannelCount; ++i) {
-                    if (i < channels.Count && channels[i].Selected) {
+                foreach (MultitrackRecorderChannel chan in channels) {
+                    int i = chan.Index;
+                    if (i < recordChannelCount && chan.Selected) {
                         var date = GetDateString();
                         var time = GetTimeString();
                         LastRecordingFolder = Path.Combine(RecordingFolder, date);
@@ -166,14 +173,14 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
             return DateTime.Now.ToString("HH_mm");
         }
 
-        private void OnAsioOutAudioAvailable(object sender, AsioAudioAvailableEventArgs e) {
+        internal void OnAsioOutAudioAvailable(object sender, AsioAudioAvailableEventArgs e) {
             if (SingleFile) {
                 float[] samples = e.GetAsInterleavedSamples();
                 _writers[0].WriteSamples(samples, 0, samples.Length);
             } else {
                 foreach (MultitrackRecorderChannel chan in Channels) {
                     int i = chan.Index;
-                    if (chan.Enabled && chan.Selected && _writers[i] != null) {
+                    if (chan.Enabled && chan.Selected && i < _writers.Length && _writers[i] != null) {
                         float[] samples = GetSamples(e, i);
                         _writers[i].WriteSamples(samples, 0, e.SamplesPerBuffer);
                     }

@@ -56,7 +56,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Drawers {
         }
 
         void CreateMultitrackRecorder(string recordingFolder) {
-            if (UsbDevice.IsDeviceConnected(5393, 67)) {
+            if (UsbDevice.IsDeviceConnected(CymaticUTrack24.DEV_VID, CymaticUTrack24.DEV_PID)) {
                 MultitrackRecorderControl recorder = new MultitrackRecorderControl(DeviceSingleton.Instance.StudentTerminals) {
                     RecorderName = "uTrack24",
                     RecordingFolder = recordingFolder
@@ -83,6 +83,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Drawers {
             foreach (SimpleRecorderControl recorder in _viewModel.Recorders) {
                 recorder.Stop();
             }
+            if (_viewModel.MultitrackRecorder != null) {
+                _viewModel.MultitrackRecorder.Stop();
+            }
         }
 
         private void CloseCrossButton_Click(object sender, RoutedEventArgs e) {
@@ -92,6 +95,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Drawers {
         private void SetRecordingFolderForEachRecorder(string value) {
             foreach (SimpleRecorderControl recorder in _viewModel.Recorders) {
                 recorder.RecordingFolder = value;
+            }
+            if (_viewModel.MultitrackRecorder != null) {
+                _viewModel.MultitrackRecorder.RecordingFolder = value;
             }
         }
 
