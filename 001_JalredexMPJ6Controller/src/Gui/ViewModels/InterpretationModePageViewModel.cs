@@ -12,7 +12,7 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
 {
     /// <summary>
     /// The interpretation page's languages (each with the student terminals listening to it), the
-    /// two speakers (teacher and lector terminals) and the interpreter terminals of the main unit.
+    /// two speakers (teacher and lector terminals), the interpreter terminals and the amplifier of the main unit.
     /// </summary>
     public class InterpretationModePageViewModel : INotifyPropertyChanged
     {
@@ -34,6 +34,8 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
         public InterpreterTerminal Interpreter2 { get; private set; }
         public InterpreterTerminal Interpreter3 { get; private set; }
         public InterpreterTerminal Interpreter4 { get; private set; }
+        public Amplifier Amplifier { get; private set; }
+        public AudioInputCollection EnabledAudioInputs { get; private set; }
 
         public InterpretationModePageViewModel(DeviceSingleton device)
         {
@@ -43,6 +45,8 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
             Interpreter2 = FindInterpreter(device, ENUM_TERMINALS.TERMINAL_INTERPRETER2);
             Interpreter3 = FindInterpreter(device, ENUM_TERMINALS.TERMINAL_INTERPRETER3);
             Interpreter4 = FindInterpreter(device, ENUM_TERMINALS.TERMINAL_INTERPRETER4);
+            Amplifier = device.Amplifier;
+            EnabledAudioInputs = device.EnabledAudioInputs;
         }
 
         private static InterpreterTerminal FindInterpreter(DeviceSingleton device, ENUM_TERMINALS id)

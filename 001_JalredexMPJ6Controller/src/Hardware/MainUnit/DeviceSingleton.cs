@@ -398,6 +398,16 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
             _deviceCommunication.SendCommand(new SetDspModeCommand(mode, mode));
         }
 
+        /// <summary>
+        /// Reads the DSP mode of the first channel.
+        /// </summary>
+        public ENUM_DSP_MODES GetDspMode()
+        {
+            _deviceCommunication.SendCommand(new GetDspModeCommand());
+            DeviceResponse response = _deviceCommunication.Response;
+            return response.Is(ENUM_RESPONSES.RESPONSE_DATA) ? (ENUM_DSP_MODES)response.Data[0] : ENUM_DSP_MODES.DSP_MODE_NORMAL;
+        }
+
         public DeviceResponse TerminalModuleCommand_SetVolume(ENUM_TERMINALS terminal, int volume)
         {
             return _terminalCommandSender.SendCommand(terminal, new SetHeadphonesVolumeTerminalModuleCommand(volume));

@@ -89,10 +89,18 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         /// attached yet.
         /// </summary>
         public Team(ENUM_GROUPS id, string name, ENUM_AUDIO_INPUTS audioInput, Brush teamColorBrush)
+            : this(id, name, audioInput)
+        {
+            TeamColorBrush = teamColorBrush;
+        }
+
+        /// <summary>
+        /// A team without a colour (its brush is set apart).
+        /// </summary>
+        public Team(ENUM_GROUPS id, string name, ENUM_AUDIO_INPUTS audioInput)
         {
             _id = id;
             Name = name;
-            TeamColorBrush = teamColorBrush;
             SelectedAudioInputCode = audioInput;
         }
 

@@ -150,6 +150,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             foreach (var terminal in _studentTerminals)
             {
                 language.StudentTerminals.Add(terminal);
+                _device.SetTerminalHeadphones(terminal.ID, language.ID);
             }
         }
 
@@ -210,22 +211,22 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void Button_DspMode_Normal_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("Not implemented", "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+            _device.SetDspMode(NortaTra.DeviceCommands.ENUM_DSP_MODES.DSP_MODE_NORMAL);
         }
 
         private void Button_DspMode_Filter_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("Not implemented", "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+            _device.SetDspMode(NortaTra.DeviceCommands.ENUM_DSP_MODES.DSP_MODE_BANDPASS);
         }
 
         private void Button_DspMode_DSP1_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("Not implemented", "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+            _device.SetDspMode(NortaTra.DeviceCommands.ENUM_DSP_MODES.DSP_MODE_DSP_NOCHANGE);
         }
 
         private void Button_DspMode_DSP2_Click(object sender, RoutedEventArgs e)
         {
-            MessageBox.Show("Not implemented", "", MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+            _device.SetDspMode(NortaTra.DeviceCommands.ENUM_DSP_MODES.DSP_MODE_DSP_MUL2);
         }
 
         private void ListStudents_MicButton_Click(object sender, RoutedEventArgs e)
@@ -258,7 +259,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 if (Math.Abs(diff.X) > SystemParameters.MinimumHorizontalDragDistance ||
                     Math.Abs(diff.Y) > SystemParameters.MinimumVerticalDragDistance)
                 {
-                    var listViewItem = (VisualTreeHelper.GetParent(sender as DependencyObject) as ListViewItem);
+                    var listViewItem = (ItemsControl.ContainerFromElement(null, sender as DependencyObject) as ListViewItem);
                     var listView =
                     ItemsControl.ItemsControlFromItemContainer(listViewItem) as ListView;
                     if (listView == null) return;

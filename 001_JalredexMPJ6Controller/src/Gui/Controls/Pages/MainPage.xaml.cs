@@ -83,9 +83,12 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             AmplifierControl.MuteToggleButtonClicked += () => _device.WriteAmplifierMute();
             AmplifierControl.VolumeChanged += () => _device.WriteAmplifierVolume();
             AmplifierControl.AudioInputChanged += () => _device.WriteAmplifierAudioInput();
+            AmplifierControl.MixingVolumeChanged += () => _device.WriteAmplifierVolume();
+            AmplifierControl.MixingInactiveToggleButtonClicked += () => _device.WriteAmplifierVolume();
 
             _viewModel.PropertyChanged += ViewModel_PropertyChanged;
             _viewModel.CurrentTeamWorkMode = _viewModel.TeamWorkModes[0];
+            ComboBox_DspMode.SelectedValue = _device.GetDspMode();
         }
 
         /// <summary>
@@ -211,7 +214,8 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
         }
 
         /// <summary>
-        /// The teacher listens to and, unless the mic goes to all teams, speaks to the selected team.
+        /// The teacher listens to and, unless the mic goes to all teams, speaks to the selected team;
+        /// the lector listens to and speaks to it.
         /// </summary>
         private void ConnectTeacherToSelectedTeam()
         {
@@ -228,6 +232,12 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             }
             _device.SetMasterTerminalHeadphonesTeam(teacher, true);
             SendMasterTerminalMic(teacher);
+
+            LectorTerminal lector = _viewModel.Lector;
+            lector.TeamId = team.ID;
+            lector.ConnectedToTeams = Team.TeamIdToTeamMask(team.ID);
+            _device.SetMasterTerminalHeadphonesTeam(lector, true);
+            SendMasterTerminalMic(lector);
         }
 
         #endregion
