@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using Jalredex.MPJ6Controller.Configuration;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
+using Jalredex.MPJ6Controller.Hardware.Terminals;
 using NortaTra;
 using Xunit;
 
@@ -37,7 +39,8 @@ namespace MPJ6Tests.Controller
             Assert.False(device.IsConnected);
             Assert.False(device.IsUsbConnectionActive);
             Assert.Equal(ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730, device.SimultanousInterpretationMode);
-            Assert.Equal(device.NumberOfTerminals, device.StudentTerminals.Count);
+            Assert.Equal(device.NumberOfTerminals, device.StudentTerminals.OfType<StudentTerminal>().Count());
+            Assert.Equal(4, device.StudentTerminals.OfType<InterpreterTerminal>().Count());
             Assert.Equal(2, device.MasterTerminals.Count);
         }
     }

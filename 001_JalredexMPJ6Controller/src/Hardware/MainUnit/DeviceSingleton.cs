@@ -323,7 +323,8 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
 
         #region Terminals
         /// <summary>
-        /// One terminal per seat; in simultaneous interpretation mode the interpreters' seats hold interpreter terminals.
+        /// One terminal per seat; in simultaneous interpretation mode the interpreters' seats hold interpreter terminals,
+        /// also where the unit has fewer seats (demo mode).
         /// </summary>
         private void CreateStudentTerminals()
         {
@@ -347,6 +348,10 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
                     studentTerminals.Add(new InterpreterTerminal(id, number));
                 else
                     studentTerminals.Add(new StudentTerminal(id, number));
+            }
+            foreach (var id in interpreters.Where(i => !studentTerminals.Any(t => t.ID == i)))
+            {
+                studentTerminals.Add(new InterpreterTerminal(id, id - ENUM_TERMINALS.TERMINAL1 + 1));
             }
 
             _studentTerminals = studentTerminals;

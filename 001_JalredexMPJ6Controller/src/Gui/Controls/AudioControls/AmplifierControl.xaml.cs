@@ -80,7 +80,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls
             if ((sender as Slider).DataContext is Amplifier amplifier)
             {
                 // Unmutes before raising, so VolumeChanged subscribers already see IsMuted false;
-                // any slider move, even to zero, unmutes.
+                // any slider move, even to zero, unmutes. The value is taken over before the
+                // binding passes it on, so subscribers read the new volume.
+                amplifier.Volume = (int)e.NewValue;
                 amplifier.IsMuted = false;
                 VolumeChanged?.Invoke();
             }
@@ -132,8 +134,8 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls
         {
             if ((sender as Slider).DataContext is Amplifier amplifier)
             {
-                // Tests the Amplifier's MixingVolume, not the slider's new value; at 0
-                // IsMixingInactive is left as it was, while 5 sets it to false.
+                // At 0 IsMixingInactive is left as it was, while 5 sets it to false.
+                amplifier.MixingVolume = (int)e.NewValue;
                 if (amplifier.MixingVolume > 0) amplifier.IsMixingInactive = false;
                 MixingVolumeChanged?.Invoke();
             }

@@ -370,7 +370,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             var context = ((Slider) sender).DataContext as Amplifier;
             if (context != null)
             {
-
+                context.Volume = (int)e.NewValue;
                 context.IsMuted = false;
                 _device.WriteAmplifierVolume();
             }
