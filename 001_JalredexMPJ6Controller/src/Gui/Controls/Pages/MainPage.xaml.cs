@@ -281,10 +281,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             _viewModel.ShowMoveAllStudentsToThisTeamButton = manyTeams ? Visibility.Visible : Visibility.Collapsed;
             _viewModel.ShowIndividualConversationButton = mode.Code == TeamWorkModeCodes.Individual ? Visibility.Visible : Visibility.Collapsed;
 
-            foreach (Team team in mode.Teams)
-            {
-                SendTeamAudioInput(team);
-            }
+            SendTeamsAudioInputs();
             _viewModel.SelectedTeam = mode.Teams.FirstOrDefault();
             _viewModel.AllMicsOn = false;
         }
@@ -339,15 +336,27 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void ComboBox_TeamAudioInput_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if ((sender as FrameworkElement)?.DataContext is Team team)
+            if ((sender as FrameworkElement)?.DataContext is Team)
             {
-                SendTeamAudioInput(team);
+                SendTeamsAudioInputs();
             }
         }
 
-        private void SendTeamAudioInput(Team team)
+        /// <summary>
+        /// Connects each audio input to all the teams of the current mode that have it selected.
+        /// </summary>
+        private void SendTeamsAudioInputs()
         {
-            _device.ConnectAudioInputToTeams(team.SelectedAudioInputCode, Team.TeamIdToTeamMask(team.ID));
+            for (int i = 0; i < AudioInputsConstants.AUDIO_INPUT_COUNT; i++)
+            {
+                var audioInput = (ENUM_AUDIO_INPUTS)i;
+                uint teams = 0;
+                foreach (Team team in _viewModel.CurrentTeamWorkMode.Teams.Where(t => t.SelectedAudioInputCode == audioInput))
+                {
+                    teams |= Team.TeamIdToTeamMask(team.ID);
+                }
+                _device.ConnectAudioInputToTeams(audioInput, teams);
+            }
         }
 
         private void ComboBox_DspMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
