@@ -323,7 +323,8 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
 
         #region Terminals
         /// <summary>
-        /// One terminal per seat; in simultaneous interpretation mode the interpreters' seats hold interpreter terminals.
+        /// One terminal per seat; in simultaneous interpretation mode the interpreters' seats hold interpreter terminals,
+        /// also where the unit has fewer seats (demo mode).
         /// </summary>
         private void CreateStudentTerminals()
         {
@@ -347,6 +348,10 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
                     studentTerminals.Add(new InterpreterTerminal(id, number));
                 else
                     studentTerminals.Add(new StudentTerminal(id, number));
+            }
+            foreach (var id in interpreters.Where(i => !studentTerminals.Any(t => t.ID == i)))
+            {
+                studentTerminals.Add(new InterpreterTerminal(id, id - ENUM_TERMINALS.TERMINAL1 + 1));
             }
 
             _studentTerminals = studentTerminals;
@@ -396,6 +401,16 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
         public void SetDspMode(ENUM_DSP_MODES mode)
         {
             _deviceCommunication.SendCommand(new SetDspModeCommand(mode, mode));
+        }
+
+        /// <summary>
+        /// Reads the DSP mode of the first channel.
+        /// </summary>
+        public ENUM_DSP_MODES GetDspMode()
+        {
+            _deviceCommunication.SendCommand(new GetDspModeCommand());
+            DeviceResponse response = _deviceCommunication.Response;
+            return response.Is(ENUM_RESPONSES.RESPONSE_DATA) ? (ENUM_DSP_MODES)response.Data[0] : ENUM_DSP_MODES.DSP_MODE_NORMAL;
         }
 
         public DeviceResponse TerminalModuleCommand_SetVolume(ENUM_TERMINALS terminal, int volume)

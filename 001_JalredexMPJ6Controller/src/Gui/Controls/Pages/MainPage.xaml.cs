@@ -83,9 +83,12 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             AmplifierControl.MuteToggleButtonClicked += () => _device.WriteAmplifierMute();
             AmplifierControl.VolumeChanged += () => _device.WriteAmplifierVolume();
             AmplifierControl.AudioInputChanged += () => _device.WriteAmplifierAudioInput();
+            AmplifierControl.MixingVolumeChanged += () => _device.WriteAmplifierVolume();
+            AmplifierControl.MixingInactiveToggleButtonClicked += () => _device.WriteAmplifierVolume();
 
             _viewModel.PropertyChanged += ViewModel_PropertyChanged;
             _viewModel.CurrentTeamWorkMode = _viewModel.TeamWorkModes[0];
+            ComboBox_DspMode.SelectedValue = _device.GetDspMode();
         }
 
         /// <summary>
@@ -211,7 +214,8 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
         }
 
         /// <summary>
-        /// The teacher listens to and, unless the mic goes to all teams, speaks to the selected team.
+        /// The teacher listens to and, unless the mic goes to all teams, speaks to the selected team;
+        /// the lector listens to and speaks to it.
         /// </summary>
         private void ConnectTeacherToSelectedTeam()
         {
@@ -228,6 +232,12 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             }
             _device.SetMasterTerminalHeadphonesTeam(teacher, true);
             SendMasterTerminalMic(teacher);
+
+            LectorTerminal lector = _viewModel.Lector;
+            lector.TeamId = team.ID;
+            lector.ConnectedToTeams = Team.TeamIdToTeamMask(team.ID);
+            _device.SetMasterTerminalHeadphonesTeam(lector, true);
+            SendMasterTerminalMic(lector);
         }
 
         #endregion
@@ -271,10 +281,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             _viewModel.ShowMoveAllStudentsToThisTeamButton = manyTeams ? Visibility.Visible : Visibility.Collapsed;
             _viewModel.ShowIndividualConversationButton = mode.Code == TeamWorkModeCodes.Individual ? Visibility.Visible : Visibility.Collapsed;
 
-            foreach (Team team in mode.Teams)
-            {
-                SendTeamAudioInput(team);
-            }
+            SendTeamsAudioInputs();
             _viewModel.SelectedTeam = mode.Teams.FirstOrDefault();
             _viewModel.AllMicsOn = false;
         }
@@ -329,15 +336,27 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void ComboBox_TeamAudioInput_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            if ((sender as FrameworkElement)?.DataContext is Team team)
+            if ((sender as FrameworkElement)?.DataContext is Team)
             {
-                SendTeamAudioInput(team);
+                SendTeamsAudioInputs();
             }
         }
 
-        private void SendTeamAudioInput(Team team)
+        /// <summary>
+        /// Connects each audio input to all the teams of the current mode that have it selected.
+        /// </summary>
+        private void SendTeamsAudioInputs()
         {
-            _device.ConnectAudioInputToTeams(team.SelectedAudioInputCode, Team.TeamIdToTeamMask(team.ID));
+            for (int i = 0; i < AudioInputsConstants.AUDIO_INPUT_COUNT; i++)
+            {
+                var audioInput = (ENUM_AUDIO_INPUTS)i;
+                uint teams = 0;
+                foreach (Team team in _viewModel.CurrentTeamWorkMode.Teams.Where(t => t.SelectedAudioInputCode == audioInput))
+                {
+                    teams |= Team.TeamIdToTeamMask(team.ID);
+                }
+                _device.ConnectAudioInputToTeams(audioInput, teams);
+            }
         }
 
         private void ComboBox_DspMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
