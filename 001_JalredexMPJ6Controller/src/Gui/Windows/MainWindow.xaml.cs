@@ -50,7 +50,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
             wnd.Close();
             wnd = null;
 
-            var systemLanguage = Globalization.GetSystemLanguage();
+            var systemLanguage = Globalization.ReadCultureFromSettings();
             Globalization.SetCulture(systemLanguage);
 
             _device.SetAudioInputParameters(_settings.AudioInputs);
@@ -71,7 +71,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
                 MessageBoxes.MPJ6MessageBox.Show(Globalization.GetString("MsgStartingDemoMode"), Globalization.GetString("Information"));
             }
 
-            string languageResourceName = Globalization.GetSystemLanguage();
+            string languageResourceName = Globalization.ReadCultureFromSettings();
 
             var loginPage = new LoginPage(_device, _settings, languageResourceName);
 
