@@ -34,6 +34,13 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
             this.DataContext = _viewModel;
 
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// The rows' bindings set each slider before the page is loaded; only later changes are sent.
+        /// </summary>
+        private void Page_Loaded(object sender, RoutedEventArgs e)
+        {
             _canSend = true;
         }
 
@@ -45,7 +52,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
         private void Slider_Volume_ValueChanged(object sender, RoutedPropertyChangedEventArgs<double> e)
         {
             Slider source = sender as Slider;
-            if (source != null)
+            if (source != null && _canSend)
             {
                 ENUM_TERMINALS terminalId = (ENUM_TERMINALS)source.Tag;
                 TerminalBase terminal = GetTerminal(terminalId);
