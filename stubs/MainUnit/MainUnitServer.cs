@@ -3,6 +3,7 @@
  * packets that the NortaTra commands build, each reply shaped as the NortaTra code that reads it expects:
  * Get commands answer RESPONSE_DATA from the state, Set commands change it and answer RESPONSE_ACK,
  * terminal-module commands answer for the modules it has (RESPONSE_TERMINAL_NO_RESPONSE for a missing address),
+ * one addressed to all terminals (TERMINAL_ALL) applies to every module and answers as for one present module,
  * other commands RESPONSE_UNKNOWN_CMD. Two listeners on 127.0.0.1:
  * - the TCP port (23, as TcpDeviceCommunication calls it): one command per connection, "MPJ6CMD_" + the packet in hex,
  *   answered by the binary reply 02 len code data... 03;
@@ -405,11 +406,19 @@ namespace MainUnit
         /// </summary>
         private byte[] TerminalModuleCommand(byte[] p)
         {
+            if (p[2] == (byte)ENUM_TERMINALS.TERMINAL_ALL && State.Terminals.Count > 0)
+            {
+                return State.Terminals.Values.Select(each => TerminalModuleCommand(each, p)).ToList().Last();
+            }
             if (!State.Terminals.TryGetValue(p[2], out TerminalModule module))
             {
                 return Code(ENUM_RESPONSES.RESPONSE_TERMINAL_NO_RESPONSE);
             }
+            return TerminalModuleCommand(module, p);
+        }
 
+        private byte[] TerminalModuleCommand(TerminalModule module, byte[] p)
+        {
             byte ack = (byte)ENUM_TERMINAL_RESPONSES.TERMINAL_RES_ACK;
             byte data = (byte)ENUM_TERMINAL_RESPONSES.TERMINAL_RES_DATA;
             ENUM_TERMINAL_COMMANDS command = (ENUM_TERMINAL_COMMANDS)p[3];

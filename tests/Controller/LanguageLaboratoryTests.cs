@@ -123,6 +123,19 @@ namespace MPJ6Tests.Controller
         }
 
         [Fact]
+        public void AllTerminalsVolumeReachesEveryTerminal()
+        {
+            var viewModel = new TerminalsVolumeControlPageViewModel(_device, false);
+            TerminalBase all = viewModel.Terminals.Last();
+
+            DeviceResponse response = _device.TerminalModuleCommand_SetVolume(all.ID, 5);
+
+            Assert.True(response.Is(ENUM_RESPONSES.RESPONSE_DATA));
+            Assert.All(_unit.State.Terminals.Values,
+                module => Assert.Equal(new byte[] { 5 }, module.Settings[ENUM_TERMINAL_COMMANDS.TERMINAL_CMD_SET_VOLUME]));
+        }
+
+        [Fact]
         public void TerminalThatDoesNotAnswerGivesNoResponse()
         {
             DeviceResponse response = _device.TerminalModuleCommand_SetVolume(ENUM_TERMINALS.TERMINAL40, 7);
