@@ -34,14 +34,21 @@ namespace MPJ6Tests.Controller
         }
 
         [Fact]
-        public void AllMicsOnAndOneMicOffReachTheUnit()
+        public void AllMicsOnOverSeveralTeamsAndOneMicOffReachTheUnit()
         {
-            var team = new Team(ENUM_GROUPS.GROUP1, "Group 1", ENUM_AUDIO_INPUTS.AUDIO_INPUT1);
-            team.StudentTerminals.Add(Student(0));
+            var first = new Team(ENUM_GROUPS.GROUP1, "Group 1", ENUM_AUDIO_INPUTS.AUDIO_INPUT1);
+            first.StudentTerminals.Add(Student(0));
+            var team = new Team(ENUM_GROUPS.GROUP2, "Group 2", ENUM_AUDIO_INPUTS.AUDIO_INPUT1);
             team.StudentTerminals.Add(Student(1));
+            var empty = new Team(ENUM_GROUPS.GROUP3, "Group 3", ENUM_AUDIO_INPUTS.AUDIO_INPUT1);
 
-            team.SetAllMicsOn(true);
-            GuiStudentTerminal second = team.StudentTerminals[1];
+            // as the main page's "All mics on": one LED-off broadcast, then each team
+            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
+            foreach (Team each in new[] { first, team, empty })
+            {
+                each.SetAllMicsOn(true);
+            }
+            GuiStudentTerminal second = team.StudentTerminals[0];
             GuiStudentTerminal.SetMicOn(second, false);
             GuiStudentTerminal.SendMicOnCommand(_device, second);
 
@@ -69,6 +76,24 @@ namespace MPJ6Tests.Controller
             Assert.Equal((byte)ENUM_GROUPS.GROUP3, _unit.State.HeadphonesGroup[(int)ENUM_TERMINALS.TERMINAL3]);
             Assert.Equal((ushort)TeamMask.Team3, _unit.State.AudioInputGroups[(int)ENUM_AUDIO_INPUTS.AUDIO_INPUT2]);
             Assert.Equal((byte)ENUM_GROUPS.GROUP3, _unit.State.MasterHeadphonesGroup[(int)ENUM_TERMINALS.TERMINAL_MASTER1]);
+            Assert.Equal((ushort)TeamMask.Team3, _unit.State.MasterMicrophoneGroups[(int)ENUM_TERMINALS.TERMINAL_MASTER1]);
+        }
+
+        [Fact]
+        public void TeacherMicGoesToTheTeamSelectedWhenToAllTeamsEnds()
+        {
+            var teacher = (TeacherTerminal)_device.MasterTerminals[0];
+            teacher.MicToAllTeams = false;
+            teacher.TeamId = ENUM_GROUPS.GROUP1;
+            teacher.ConnectedToTeams = Team.TeamIdToTeamMask(ENUM_GROUPS.GROUP1);
+
+            teacher.MicToAllTeams = true;
+            _device.SetMasterTerminalMicOn(teacher.ID, teacher.ConnectedToTeams);
+            Assert.Equal(0xFFFF, _unit.State.MasterMicrophoneGroups[(int)ENUM_TERMINALS.TERMINAL_MASTER1]);
+            teacher.TeamId = ENUM_GROUPS.GROUP3; // another team selected: the main page keeps the mask while to all teams
+            teacher.MicToAllTeams = false;
+            _device.SetMasterTerminalMicOn(teacher.ID, teacher.ConnectedToTeams);
+
             Assert.Equal((ushort)TeamMask.Team3, _unit.State.MasterMicrophoneGroups[(int)ENUM_TERMINALS.TERMINAL_MASTER1]);
         }
 

@@ -4,10 +4,6 @@ namespace Jalredex.MPJ6Controller.Hardware.Terminals
 {
     public class TeacherTerminal : SwBoardTerminal
     {
-        #region private fields
-        private UInt32 _connectedToTeams_Backup;
-        #endregion
-
         #region Properties
         public bool MicToAllTeams
         {
@@ -22,15 +18,13 @@ namespace Jalredex.MPJ6Controller.Hardware.Terminals
                     _micToAllTeams = value;
                     if(_micToAllTeams)
                     {
-                        // backup previous states
-                        this._connectedToTeams_Backup = ConnectedToTeams;
                         // set all bits
                         this.ConnectedToTeams = 0xFFFF;
                     }
                     else
                     {
-                        // restore states before sending state
-                        this.ConnectedToTeams = this._connectedToTeams_Backup;
+                        // back to the team the teacher listens to now, before sending state
+                        this.ConnectedToTeams = (UInt32)1 << (int)this.TeamId;
                     }
                     
                     NotifyPropertyChanged("MicToAllTeams");

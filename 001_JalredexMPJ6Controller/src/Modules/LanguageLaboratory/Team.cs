@@ -111,12 +111,12 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
             this.StudentTerminals = new GuiStudentTerminalCollection(this.StudentTerminals.OrderBy(s => s.Number));
         }
 
+        /// <summary>
+        /// Sets the LED and microphone of each of this team's terminals; the caller switches every
+        /// terminal's LED off once before the teams' calls.
+        /// </summary>
         public void SetAllMicsOn(bool micOn)
         {
-            // Switches the LEDs off on every student terminal, not just this team's, before the
-            // per-student mic commands go out.
-            this._device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
-            
             foreach (GuiStudentTerminal student in this._studentTerminals)
             {
                 GuiStudentTerminal.SetMicOn(student, micOn);

@@ -10,6 +10,7 @@ using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
 using Jalredex.MPJ6Controller.Hardware.Terminals;
 using NortaTra;
 using NortaTra.DeviceCommands;
+using NortaTra.Terminals.Commands;
 using System.Windows.Media;
 using Jalredex.MPJ6Controller.Localization;
 
@@ -206,6 +207,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         {
             SetTerminalsHeadphonesToTeams();
 
+            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
             foreach (Team team in Teams)
             {
                 team.SetAllMicsOn(false);

@@ -36,7 +36,6 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls
             _recorder.RecordingTimeChanged += Recorder_RecordingTimeChanged;
             _recorder.RecordingBlinkChanged += Recorder_RecordingBlinkChanged;
             ItemsControl_Channels.ItemsSource = _recorder.Channels;
-            Unloaded += (s, e) => _recorder.Dispose();
         }
 
         public void Stop()

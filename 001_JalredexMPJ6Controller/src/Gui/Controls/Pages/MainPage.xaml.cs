@@ -9,6 +9,7 @@ using System.Windows.Input;
 
 using NortaTra;
 using NortaTra.DeviceCommands;
+using NortaTra.Terminals.Commands;
 
 using Jalredex.MPJ6Controller.Configuration;
 using Jalredex.MPJ6Controller.Configuration.User;
@@ -328,6 +329,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             {
                 return;
             }
+            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
             foreach (Team team in mode.Teams)
             {
                 team.SetAllMicsOn(_viewModel.AllMicsOn);
