@@ -408,7 +408,12 @@ namespace MainUnit
         {
             if (p[2] == (byte)ENUM_TERMINALS.TERMINAL_ALL && State.Terminals.Count > 0)
             {
-                return State.Terminals.Values.Select(each => TerminalModuleCommand(each, p)).ToList().Last();
+                byte[] reply = null;
+                foreach (TerminalModule each in State.Terminals.Values)
+                {
+                    reply = TerminalModuleCommand(each, p);
+                }
+                return reply;
             }
             if (!State.Terminals.TryGetValue(p[2], out TerminalModule module))
             {

@@ -42,12 +42,7 @@ namespace MPJ6Tests.Controller
             team.StudentTerminals.Add(Student(1));
             var empty = new Team(ENUM_GROUPS.GROUP3, "Group 3", ENUM_AUDIO_INPUTS.AUDIO_INPUT1);
 
-            // as the main page's "All mics on": one LED-off broadcast, then each team
-            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
-            foreach (Team each in new[] { first, team, empty })
-            {
-                each.SetAllMicsOn(true);
-            }
+            Team.SetAllMicsOn(new[] { first, team, empty }, true);
             GuiStudentTerminal second = team.StudentTerminals[0];
             GuiStudentTerminal.SetMicOn(second, false);
             GuiStudentTerminal.SendMicOnCommand(_device, second);

@@ -77,12 +77,9 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                 }
                 else
                 {
-                    if (_canSend)
-                    {
-                        ENUM_TERMINALS correctedTerminalId = TranslateInterpreterTerminalId(terminalId);
-                        _device.TerminalModuleCommand_SetVolume(correctedTerminalId, (int)source.Value);
-                        terminal.HeadphonesOff = false;
-                    }
+                    ENUM_TERMINALS correctedTerminalId = TranslateInterpreterTerminalId(terminalId);
+                    _device.TerminalModuleCommand_SetVolume(correctedTerminalId, (int)source.Value);
+                    terminal.HeadphonesOff = false;
                 }
 
             }

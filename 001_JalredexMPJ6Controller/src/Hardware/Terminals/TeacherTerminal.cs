@@ -24,7 +24,7 @@ namespace Jalredex.MPJ6Controller.Hardware.Terminals
                     else
                     {
                         // back to the team the teacher listens to now, before sending state
-                        this.ConnectedToTeams = (UInt32)1 << (int)this.TeamId;
+                        this.ConnectedToTeams = Modules.LanguageLaboratory.Team.TeamIdToTeamMask(this.TeamId);
                     }
                     
                     NotifyPropertyChanged("MicToAllTeams");

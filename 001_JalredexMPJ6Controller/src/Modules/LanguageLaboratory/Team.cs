@@ -5,6 +5,7 @@
  * headphone actions walk the team's terminals and send one command per terminal through the shared
  * device instance. Static helpers turn a team number into a one-bit mask.
  */
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Media;
 using System.ComponentModel;
@@ -112,8 +113,20 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         }
 
         /// <summary>
-        /// Sets the LED and microphone of each of this team's terminals; the caller switches every
-        /// terminal's LED off once before the teams' calls.
+        /// Switches the LEDs off on every student terminal once, then sets each team's microphones
+        /// and LEDs.
+        /// </summary>
+        public static void SetAllMicsOn(IEnumerable<Team> teams, bool micOn)
+        {
+            DeviceSingleton.Instance.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
+            foreach (Team team in teams)
+            {
+                team.SetAllMicsOn(micOn);
+            }
+        }
+
+        /// <summary>
+        /// Sets the LED and microphone of each of this team's terminals.
         /// </summary>
         public void SetAllMicsOn(bool micOn)
         {

@@ -10,7 +10,6 @@ using Jalredex.MPJ6Controller.Gui.Controls.Terminals;
 using Jalredex.MPJ6Controller.Hardware.Terminals;
 using NortaTra;
 using NortaTra.DeviceCommands;
-using NortaTra.Terminals.Commands;
 using System.Windows.Media;
 using Jalredex.MPJ6Controller.Localization;
 
@@ -207,11 +206,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         {
             SetTerminalsHeadphonesToTeams();
 
-            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
-            foreach (Team team in Teams)
-            {
-                team.SetAllMicsOn(false);
-            }
+            Team.SetAllMicsOn(Teams, false);
 
             //if on student terminal that button will be pressed, that terminal will generate change events
             //to overwrite previous settings:

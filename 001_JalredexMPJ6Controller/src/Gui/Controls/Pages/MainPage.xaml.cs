@@ -9,7 +9,6 @@ using System.Windows.Input;
 
 using NortaTra;
 using NortaTra.DeviceCommands;
-using NortaTra.Terminals.Commands;
 
 using Jalredex.MPJ6Controller.Configuration;
 using Jalredex.MPJ6Controller.Configuration.User;
@@ -329,11 +328,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             {
                 return;
             }
-            _device.TerminalModuleCommand_SetLeds(ENUM_TERMINALS.TERMINAL_ALL, TerminalLedConstants.LedOff_LedColorMode);
-            foreach (Team team in mode.Teams)
-            {
-                team.SetAllMicsOn(_viewModel.AllMicsOn);
-            }
+            Team.SetAllMicsOn(mode.Teams, _viewModel.AllMicsOn);
         }
 
         private void ComboBox_TeamAudioInput_SelectionChanged(object sender, SelectionChangedEventArgs e)
