@@ -79,6 +79,19 @@ namespace MPJ6Tests.Controller
         }
 
         [Fact]
+        public void ClassFileOpenInAnotherProgramIsImported()
+        {
+            ClassGroup classGroup = CreateClass(new ClassGroupDatabase(), "3A");
+            string fileName = Path.Combine(_folder, "3A.lst");
+            ClassGroupWriter.Write(fileName, classGroup);
+
+            using (File.OpenRead(fileName))
+            {
+                AssertSameStudents(classGroup, ClassGroupReader.Read(fileName), true);
+            }
+        }
+
+        [Fact]
         public void StudentWrittenAndReadBackAsStu()
         {
             Student student = CreateClass(new ClassGroupDatabase(), "3A").Students[0];

@@ -39,6 +39,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
                 }
                 catch (DuplicateNameException)
                 {
+                    dataTable.Columns.Add();
                 }
             }
         }
@@ -53,7 +54,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
         {
             var Values = new System.Collections.Generic.List<string>();
             int lineLength = line.Length;
-            if (lineLength > 1)
+            if (lineLength > 0)
             {
                 var val = new StringBuilder();
                 int lineLengthMinusOne = lineLength - 1;
@@ -146,6 +147,10 @@ namespace Jalredex.MPJ6Controller.FileSystem
             {
                 for (int row = 1; row < lines.Length; row++)
                 {
+                    if (lines[row].Length == 0)
+                    {
+                        continue;
+                    }
                     string[] values = GetValues(lines[row], delimiter, textQualifier);
                     dataTable.Rows.Add(values);
                 }

@@ -54,6 +54,10 @@ namespace Jalredex.MPJ6Controller.FileSystem
                         throw new FileFormatException("Invalid column name.");
                     }
                 }
+                else
+                {
+                    studentRows[0].Insert((int)ColumnIndex.TerminalNumber, "0");
+                }
                 return CreateNewStudent(studentRows[0]);
             }
             else if (type == typeof(ClassGroup))
@@ -89,7 +93,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
         {
             return new Student
             {
-                TerminalNumber = int.Parse(row[(int)ColumnIndex.TerminalNumber]),
+                TerminalNumber = string.IsNullOrWhiteSpace(row[(int)ColumnIndex.TerminalNumber]) ? 0 : int.Parse(row[(int)ColumnIndex.TerminalNumber]),
                 FirstName = row[(int)ColumnIndex.FirstName],
                 LastName = row[(int)ColumnIndex.LastName]
             };

@@ -11,7 +11,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
         {
             DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
             ICryptoTransform transform = dESCryptoServiceProvider.CreateDecryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
-            using (FileStream inputStream = File.Open(filename, FileMode.Open))
+            using (FileStream inputStream = File.OpenRead(filename))
             {
                 using (CryptoStream inputCryptoStream = new CryptoStream(inputStream, transform, CryptoStreamMode.Read))
                 {

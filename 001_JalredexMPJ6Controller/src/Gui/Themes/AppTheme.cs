@@ -10,6 +10,7 @@ namespace Jalredex.MPJ6Controller.Gui.Themes
             ResourceDictionary themeDict = new ResourceDictionary { Source = uri };
 
             Application.Current.Resources.Clear();
+            Application.Current.Resources.MergedDictionaries.Clear();
             Application.Current.Resources.MergedDictionaries.Add(themeDict);
         }
     }

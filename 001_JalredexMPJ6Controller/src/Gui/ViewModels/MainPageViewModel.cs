@@ -360,11 +360,12 @@ namespace Jalredex.MPJ6Controller.Gui.ViewModels
             {
                 NotifyPropertyChanged("EnabledAudioInputs");
 
-                // When a change in EnabledAudioInputs occurs, the following two lines of code ensure that none of the 
+                // When a change in EnabledAudioInputs occurs, the following lines of code ensure that none of the 
                 // system terminals will be configured for listening to an unavailable audio input.
-                SelectedTeam.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.AUDIO_INPUT1;
-                // Input A is used as the fallback for both the selected team and the amplifier in
-                // every case, whatever the new set of enabled inputs contains.
+                if (SelectedTeam != null)
+                    SelectedTeam.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.AUDIO_INPUT1;
+                // Input A is used as the fallback for the selected team (when one is selected) and the
+                // amplifier, whatever the new set of enabled inputs contains.
                 Amplifier.SelectedAudioInputCode = ENUM_AUDIO_INPUTS.AUDIO_INPUT1;
             }
         }

@@ -167,6 +167,9 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
                 }
                 catch (FtdiException)
                 {
+                    _device.WriteFirmwareProgressChanged -= OnWriteFirmwareProgressChanged;
+                    _device.WritingFirmwareFinished -= OnWritingFirmwareFinished;
+                    Message.Text = Globalization.GetString(@"MsgErrException");
                     Finish();
                 }
             }
@@ -180,11 +183,18 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
 
         protected void OnWritingFirmwareFinished(Result result)
         {
+            _device.WriteFirmwareProgressChanged -= OnWriteFirmwareProgressChanged;
             _device.WritingFirmwareFinished -= OnWritingFirmwareFinished;
             Thread.Sleep(500);
 
             try
             {
+                if (result != Result.Success)
+                {
+                    Message.Text = Globalization.GetString(@"MsgErrException");
+                    return;
+                }
+
                 if (File.Exists(_firmwareFilePath))
                 {
                     File.Delete(_firmwareFilePath);

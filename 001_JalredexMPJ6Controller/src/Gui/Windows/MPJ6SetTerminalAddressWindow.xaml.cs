@@ -182,6 +182,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
 
             if (res.Data.Count == 3) {
               var nextDeviceAddress = (ENUM_TERMINALS)res.Data[2];
+              responseText += $"{nextDeviceAddress}";
             } else if (res.Data.Count == 4) {
               var oddAddress = (ENUM_TERMINALS)res.Data[2];
               var evenAddress = (ENUM_TERMINALS)res.Data[3];

@@ -46,6 +46,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
                 AppTheme.ChangeTheme(Theme.OEM_Tordeza_Default);
             }
             wnd.Show();
+            wnd.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Render, new Action(() => { }));
             System.Threading.Thread.Sleep(1000);
             wnd.Close();
             wnd = null;

@@ -30,6 +30,8 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
             get { return _students; }
             set
             {
+                if (_students != null)
+                    _students.CollectionChanged -= _students_CollectionChanged;
                 SetProperty(ref _students, value);
                 _students.CollectionChanged += _students_CollectionChanged;
                 IsModified = true;

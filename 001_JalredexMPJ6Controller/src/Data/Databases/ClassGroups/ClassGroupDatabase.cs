@@ -21,9 +21,15 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
             {
                 if (_classGroups != value)
                 {
+                    _classGroups.CollectionChanged -= classGroups_CollectionChanged;
+                    foreach (ClassGroup classGroup in _classGroups)
+                        classGroup.PropertyChanged -= singleClassGroup_PropertyChanged;
+
                     SetProperty(ref _classGroups, value);
                     
                     _classGroups.CollectionChanged += classGroups_CollectionChanged;
+                    foreach (ClassGroup classGroup in _classGroups)
+                        classGroup.PropertyChanged += singleClassGroup_PropertyChanged;
 
                     IsModified = true;
                 }

@@ -22,7 +22,7 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
         }
         private void SetPreloadSupported()
         {
-            String extension = Path.GetExtension(_fileName);
+            String extension = Path.GetExtension(_fileName).ToLower();
             switch (extension)
             {
                 case ".csv":
@@ -40,7 +40,7 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
         }
         public DataTable Preload(char csvDelimiter, char csvTextQualifier)
         {
-            String extension = Path.GetExtension(_fileName);
+            String extension = Path.GetExtension(_fileName).ToLower();
             switch (extension)
             {
                 case ".csv":

@@ -164,6 +164,14 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 string userName = TextBox_UserName.Text;
                 string password = PasswordBox_Password.Password;
 
+                UserAccount sameNameUserAccount = _userAccountDatabaseManager.FindAccountByUserName(userName);
+                if ((sameNameUserAccount != null) && (sameNameUserAccount != userAccount))
+                {
+                    MPJ6MessageBox.Show(Globalization.GetString("MsgErrUserAccountAlreadyExists"),
+                        Globalization.GetString("Warning"), MPJ6MessageBoxButtons.OK, MPJ6MessageBoxIcon.None);
+                    return;
+                }
+
                 SaveUserData(userAccount, userName, password);
                 EndEditUserAccount();
             }

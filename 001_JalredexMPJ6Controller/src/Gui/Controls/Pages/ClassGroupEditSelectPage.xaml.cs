@@ -91,8 +91,10 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
         {
             try
             {
-                SaveDatabase();
-                MPJ6MessageBox.Show(Globalization.GetString("MsgChangesSaved"), Globalization.GetString("Information"), MPJ6MessageBoxButtons.OK);
+                if (SaveDatabase())
+                {
+                    MPJ6MessageBox.Show(Globalization.GetString("MsgChangesSaved"), Globalization.GetString("Information"), MPJ6MessageBoxButtons.OK);
+                }
             }
             catch (Exception)
             {
@@ -851,15 +853,17 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             return new ClassGroupDatabase();
         }
 
-        private void SaveDatabase()
+        private bool SaveDatabase()
         {
             try
             {
                 ClassGroupDatabaseWriter.Write(App.ClassGroupDataBaseFileName, _classGroupDatabase);
+                return true;
             }
             catch (Exception)
             {
                 MPJ6MessageBox.Show(Globalization.GetString("MsgErrDatabaseWrite"));
+                return false;
             }
         }
 
@@ -870,11 +874,11 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 var dlgResult = MPJ6MessageBox.Show(Globalization.GetString("MsgSaveChangedDatabase"), Globalization.GetString("Confirm"), MPJ6MessageBoxButtons.YesNoCancel);
                 if (dlgResult == MessageBoxResult.Yes)
                 {
-                    SaveDatabase();
-                    return true;
+                    return SaveDatabase();
                 }
                 else if (dlgResult == MessageBoxResult.No)
                 {
+                    _classGroupDatabase = LoadDatabase();
                     return true;
                 }
                 return false;

@@ -247,7 +247,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 			var dialog = new Microsoft.Win32.OpenFileDialog
 			{
 				Filter = FileFilters.Combine(allowedExtensions),
-				DefaultExt = ".wav",
+				DefaultExt = ".jpg",
 				InitialDirectory = Path.GetDirectoryName(userPreferences.BackgroundImagePath)
 			};
 
