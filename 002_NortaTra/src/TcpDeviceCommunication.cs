@@ -89,7 +89,7 @@ namespace NortaTra
         {
             try
             {
-                System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
+                using System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
                 client.ReceiveTimeout = 1000;
                 client.SendTimeout = 1000;
                 IAsyncResult ar = client.BeginConnect(_serverIP, _serverPort, null, null);
@@ -112,6 +112,8 @@ namespace NortaTra
             catch (SocketException)
             {
                 Console.WriteLine("TcpClient 'Connect' exception.");
+                _isOpen = false;
+                _isConnected = false;
             }
         }
 

@@ -1,3 +1,4 @@
+using MainUnit;
 using NortaTra;
 using NortaTra.DeviceCommands;
 using NortaTra.Terminals;
@@ -39,6 +40,35 @@ namespace MPJ6Tests.Links
 
             Assert.True(link.IsOpen);
             Assert.True(link.IsConnected);
+        }
+
+        /// <summary>
+        /// Runs test with 127.0.0.1:23, where the TCP link calls, freed of the stand-in; starts the stand-in again after.
+        /// </summary>
+        private void WithoutTheUnitOnTcp(Action test)
+        {
+            _unit.Server.Stop();
+            try
+            {
+                test();
+            }
+            finally
+            {
+                _unit.Server.Start(MainUnitServer.DEFAULT_TCP_PORT, 0);
+                Environment.SetEnvironmentVariable(FTD2XX_NET.FTDI.MAINUNIT_VARIABLE, _unit.RawAddress);
+            }
+        }
+
+        [Fact]
+        public void TcpLinkOpenedAgainWhileTheUnitRefusesIsNotOpen()
+        {
+            using DeviceCommunication link = DeviceCommunicationSimpleFactory.Create(DeviceCommunicationType.TcpDeviceCommunication, MainUnitFixture.TcpAddress);
+            Assert.True(link.IsConnected);
+
+            WithoutTheUnitOnTcp(link.Open);
+
+            Assert.False(link.IsOpen);
+            Assert.False(link.IsConnected);
         }
 
         [Fact]
