@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using NortaTra.Terminals.Commands;
 
@@ -139,7 +140,8 @@ namespace NortaTra
         /// <param name="command">The command to send.</param>
         public override void SendCommand(DeviceCommand command)
         {
-            TcpClient client = new TcpClient();
+            using TcpClient client = new TcpClient();
+            client.ReceiveTimeout = 1000;
             client.Connect(_serverIP, _serverPort);
 
             // Get a client stream for reading and writing.
@@ -150,7 +152,15 @@ namespace NortaTra
             // Send the message to the connected TcpServer. 
             stream.Write(data, 0, data.Length);
 
-            ReadResponse(stream);
+            try
+            {
+                ReadResponse(stream);
+            }
+            catch (IOException)
+            {
+                // No response: the receive timeout passed or the connection broke
+                _response = new DeviceResponse();
+            }
 
             // Close everything.
             client.Close();

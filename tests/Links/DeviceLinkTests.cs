@@ -5,6 +5,9 @@ using NortaTra.Terminals;
 using NortaTra.Terminals.Commands;
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace MPJ6Tests.Links
@@ -69,6 +72,38 @@ namespace MPJ6Tests.Links
 
             Assert.False(link.IsOpen);
             Assert.False(link.IsConnected);
+        }
+
+        [Fact]
+        public void TcpLinkToAUnitThatNeverAnswersIsNotConnected()
+        {
+            WithoutTheUnitOnTcp(() =>
+            {
+                TcpListener peer = new TcpListener(IPAddress.Loopback, MainUnitServer.DEFAULT_TCP_PORT);
+                peer.Start();
+                Task<TcpClient> silent = Task.Run(() =>
+                {
+                    peer.AcceptTcpClient().Dispose(); // the link's trial connection
+                    return peer.AcceptTcpClient(); // the serial-number command, never answered
+                });
+                try
+                {
+                    Task<DeviceCommunication> opening = Task.Run(() => DeviceCommunicationSimpleFactory.Create(DeviceCommunicationType.TcpDeviceCommunication, MainUnitFixture.TcpAddress));
+
+                    Assert.True(opening.Wait(TimeSpan.FromSeconds(10)));
+                    using DeviceCommunication link = opening.Result;
+                    Assert.True(link.IsOpen);
+                    Assert.False(link.IsConnected);
+                }
+                finally
+                {
+                    peer.Stop();
+                    if (silent.Wait(TimeSpan.FromSeconds(1)))
+                    {
+                        silent.Result.Dispose();
+                    }
+                }
+            });
         }
 
         [Fact]
