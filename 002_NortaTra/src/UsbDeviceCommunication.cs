@@ -339,6 +339,14 @@ namespace NortaTra
 			        }
 		        }
 	        }
+
+            if ((_bytesRead > 0) &&
+                (_receiveBuffer[0] != 2))
+            {
+                // Error: bytes came but no START byte within the tries
+                throw new PacketFormatException(string.Format(
+                    "Invalid START byte ({0:X02}).", _receiveBuffer[0]));
+            }
         }
 
         /// <summary>
