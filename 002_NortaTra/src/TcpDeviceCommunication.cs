@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Net.Sockets;
 using NortaTra.Terminals.Commands;
 
@@ -89,7 +90,7 @@ namespace NortaTra
         {
             try
             {
-                System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
+                using System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient();
                 client.ReceiveTimeout = 1000;
                 client.SendTimeout = 1000;
                 IAsyncResult ar = client.BeginConnect(_serverIP, _serverPort, null, null);
@@ -112,6 +113,8 @@ namespace NortaTra
             catch (SocketException)
             {
                 Console.WriteLine("TcpClient 'Connect' exception.");
+                _isOpen = false;
+                _isConnected = false;
             }
         }
 
@@ -137,7 +140,8 @@ namespace NortaTra
         /// <param name="command">The command to send.</param>
         public override void SendCommand(DeviceCommand command)
         {
-            TcpClient client = new TcpClient();
+            using TcpClient client = new TcpClient();
+            client.ReceiveTimeout = 1000;
             client.Connect(_serverIP, _serverPort);
 
             // Get a client stream for reading and writing.
@@ -148,7 +152,15 @@ namespace NortaTra
             // Send the message to the connected TcpServer. 
             stream.Write(data, 0, data.Length);
 
-            ReadResponse(stream);
+            try
+            {
+                ReadResponse(stream);
+            }
+            catch (IOException)
+            {
+                // No response: the receive timeout passed or the connection broke
+                _response = new DeviceResponse();
+            }
 
             // Close everything.
             client.Close();

@@ -1,9 +1,13 @@
+using MainUnit;
 using NortaTra;
 using NortaTra.DeviceCommands;
 using NortaTra.Terminals;
 using NortaTra.Terminals.Commands;
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace MPJ6Tests.Links
@@ -39,6 +43,67 @@ namespace MPJ6Tests.Links
 
             Assert.True(link.IsOpen);
             Assert.True(link.IsConnected);
+        }
+
+        /// <summary>
+        /// Runs test with 127.0.0.1:23, where the TCP link calls, freed of the stand-in; starts the stand-in again after.
+        /// </summary>
+        private void WithoutTheUnitOnTcp(Action test)
+        {
+            _unit.Server.Stop();
+            try
+            {
+                test();
+            }
+            finally
+            {
+                _unit.Server.Start(MainUnitServer.DEFAULT_TCP_PORT, 0);
+                Environment.SetEnvironmentVariable(FTD2XX_NET.FTDI.MAINUNIT_VARIABLE, _unit.RawAddress);
+            }
+        }
+
+        [Fact]
+        public void TcpLinkOpenedAgainWhileTheUnitRefusesIsNotOpen()
+        {
+            using DeviceCommunication link = DeviceCommunicationSimpleFactory.Create(DeviceCommunicationType.TcpDeviceCommunication, MainUnitFixture.TcpAddress);
+            Assert.True(link.IsConnected);
+
+            WithoutTheUnitOnTcp(link.Open);
+
+            Assert.False(link.IsOpen);
+            Assert.False(link.IsConnected);
+        }
+
+        [Fact]
+        public void TcpLinkToAUnitThatNeverAnswersIsNotConnected()
+        {
+            WithoutTheUnitOnTcp(() =>
+            {
+                TcpListener peer = new TcpListener(IPAddress.Loopback, MainUnitServer.DEFAULT_TCP_PORT);
+                peer.Start();
+                Task<TcpClient> silent = Task.Run(() =>
+                {
+                    peer.AcceptTcpClient().Dispose(); // the link's trial connection
+                    return peer.AcceptTcpClient(); // the serial-number command, never answered
+                });
+                try
+                {
+                    Task<DeviceCommunication> opening = Task.Run(() => DeviceCommunicationSimpleFactory.Create(DeviceCommunicationType.TcpDeviceCommunication, MainUnitFixture.TcpAddress));
+
+                    Assert.True(opening.Wait(TimeSpan.FromSeconds(10)));
+                    using DeviceCommunication link = opening.Result;
+                    Assert.True(link.IsOpen);
+                    Assert.False(link.IsConnected);
+                }
+                finally
+                {
+                    peer.Stop();
+                    if (silent.Wait(TimeSpan.FromSeconds(1)))
+                    {
+                        silent.Result.Dispose();
+                    }
+                }
+            });
         }
 
         [Fact]
