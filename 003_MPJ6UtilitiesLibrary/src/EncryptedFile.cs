@@ -82,26 +82,27 @@ namespace MPJ6UtilitiesLibrary {
                 if (File.Exists(tmpFilename)) {
                     File.Delete(tmpFilename);
                 }
-                File.Move(filename, tmpFilename);
+                fInfo.MoveTo(tmpFilename);
                 using (FileStream input = File.OpenRead(tmpFilename)) {
                     using (FileStream output = File.OpenWrite(filename)) {
                         using (CryptoStream cstream = new CryptoStream(output, cryptoTransform, CryptoStreamMode.Write)) {
                             int length = (int)input.Length;
                             byte[] buffer = new byte[length];
-                            length = input.Read(buffer, 0, length);
+                            input.ReadExactly(buffer, 0, length);
                             cstream.Write(buffer, 0, length);
                         }
                     }
                 }
                 FileInfo fInfo2 = new FileInfo(filename);
                 fInfo2.LastWriteTimeUtc = fInfo.LastWriteTimeUtc;
+                File.Delete(tmpFilename);
                 return true;
 
             } catch (IOException) {
                 return false;
             } finally {
                 if (File.Exists(tmpFilename)) {
-                    File.Delete(tmpFilename);
+                    File.Move(tmpFilename, filename, true);
                 }
             }
         }

@@ -1,4 +1,5 @@
 using MPJ6UtilitiesLibrary;
+using System;
 using System.IO;
 using System.Security.Cryptography;
 using Xunit;
@@ -29,21 +30,30 @@ namespace MPJ6Tests.Libraries
             string path = Path.Combine(Directory.CreateTempSubdirectory("mpj6enc").FullName, "setup.exe");
             byte[] content = FirmwareFileTests.MakeImage("1.0", 100000);
             File.WriteAllBytes(path, content);
+            DateTime written = new DateTime(2001, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            File.SetLastWriteTimeUtc(path, written);
 
             Assert.True(EncryptedFile.EncryptFileAndReplace(path));
             Assert.NotEqual(content, File.ReadAllBytes(path));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(path));
             Assert.True(EncryptedFile.DecryptFileAndReplace(path));
             Assert.Equal(content, File.ReadAllBytes(path));
         }
 
         [Fact]
-        public void FailedDecryptionKeepsTheOriginalFile()
+        public void FailedDecryptionOrEncryptionKeepsTheOriginalFile()
         {
             string path = Path.Combine(Directory.CreateTempSubdirectory("mpj6enc").FullName, "plain.bin");
             byte[] content = { 1, 2, 3, 4, 5 };
             File.WriteAllBytes(path, content);
 
             Assert.ThrowsAny<CryptographicException>(() => EncryptedFile.DecryptFileAndReplace(path));
+            Assert.Equal(content, File.ReadAllBytes(path));
+            // held open by another program: the encryption fails
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.False(EncryptedFile.EncryptFileAndReplace(path));
+            }
             Assert.Equal(content, File.ReadAllBytes(path));
         }
     }
