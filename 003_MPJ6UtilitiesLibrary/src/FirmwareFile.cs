@@ -145,7 +145,7 @@ namespace MPJ6UtilitiesLibrary
             FileInfo fileInfo = new FileInfo(filePath);
             if (fileInfo.Exists && fileInfo.Length > 0) {
                 StringBuilder sb = new StringBuilder();
-                using (Stream file = new FileStream(filePath, FileMode.Open)){
+                using (Stream file = new FileStream(filePath, FileMode.Open, FileAccess.Read)){
                     SHA256Managed sha256hasher = new SHA256Managed();
                     byte[] hashBytes = sha256hasher.ComputeHash(file);
                     foreach (byte b in hashBytes) {
@@ -159,13 +159,13 @@ namespace MPJ6UtilitiesLibrary
 
         public static string GetFirmwareVersionFromBinFile(string binFilePath) {
             string fwVersion = string.Empty;
-            using (Stream inStream = new FileStream(binFilePath, FileMode.Open)) {
+            using (Stream inStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read)) {
                 int start = 0;
                 int numberInPattern = 0;
                 byte[] pattern = Encoding.ASCII.GetBytes(FIRMWARE_VERSION_PATTERN_IN_BIN_FILE);
                 int dataSize = (int)inStream.Length;
                 byte[] buffer = new byte[dataSize];
-                inStream.Read(buffer, 0, dataSize);
+                inStream.ReadExactly(buffer, 0, dataSize);
                 for (; start < dataSize; start++) { 
                     if (buffer[start] == pattern[numberInPattern]) {
                         while (buffer[start] == pattern[numberInPattern]) {

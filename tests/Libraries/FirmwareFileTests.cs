@@ -18,12 +18,12 @@ namespace MPJ6Tests.Libraries
         }
 
         /// <summary>
-        /// An image larger than one read buffer, its version behind a byte that starts a partial match.
+        /// An image larger than one read buffer, half of it compressible so that the package deflates it, its version behind a byte that starts a partial match.
         /// </summary>
         public static byte[] MakeImage(string version, int size = 300000)
         {
             byte[] image = new byte[size];
-            new Random(6).NextBytes(image);
+            new Random(6).NextBytes(image.AsSpan(0, size / 2));
             byte[] marker = Encoding.ASCII.GetBytes("ffirmware version:\t" + version + "\0");
             Array.Fill(image, (byte)0x20, 1000, 10);
             marker.CopyTo(image, size - 5000);
