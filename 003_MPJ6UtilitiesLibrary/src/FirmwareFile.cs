@@ -134,9 +134,11 @@ namespace MPJ6UtilitiesLibrary
                 finally {
                     File.Delete(xmlFileName);
                     FileInfo firmwareInfofileInfo = new FileInfo(outputFilePath);
-                    firmwareInfofileInfo.CreationTime = creationTime;
-                    firmwareInfofileInfo.LastWriteTime = lastWriteTime;
-                    firmwareInfofileInfo.LastAccessTime = lastAccessTime;
+                    if (firmwareInfofileInfo.Exists) {
+                        firmwareInfofileInfo.CreationTime = creationTime;
+                        firmwareInfofileInfo.LastWriteTime = lastWriteTime;
+                        firmwareInfofileInfo.LastAccessTime = lastAccessTime;
+                    }
                 }
             }
         }
@@ -168,7 +170,7 @@ namespace MPJ6UtilitiesLibrary
                 inStream.ReadExactly(buffer, 0, dataSize);
                 for (; start < dataSize; start++) { 
                     if (buffer[start] == pattern[numberInPattern]) {
-                        while (buffer[start] == pattern[numberInPattern]) {
+                        while (start < dataSize && buffer[start] == pattern[numberInPattern]) {
                             start++;
                             numberInPattern++;
                             if (numberInPattern >= pattern.Length) {
@@ -195,7 +197,7 @@ namespace MPJ6UtilitiesLibrary
             byte[] pattern = Encoding.ASCII.GetBytes(FIRMWARE_VERSION_PATTERN_IN_BIN_FILE);
             for (; start < buffer.Length; start++) {
                 if (buffer[start] == pattern[numberInPattern]) {
-                    while (buffer[start] == pattern[numberInPattern]) {
+                    while (start < buffer.Length && buffer[start] == pattern[numberInPattern]) {
                         start++;
                         numberInPattern++;
                         if (numberInPattern >= pattern.Length) {

@@ -67,7 +67,7 @@ namespace MPJ6Tests.Libraries
 
             Assert.Throws<FirmwareXmlInfoNotFoundException>(() => new FirmwareFile().Load(noXml));
             Assert.Throws<FirmwareBinaryDataNotFoundException>(() => new FirmwareFile().Load(noBin));
-            Assert.Throws<FirmwareVersionNotFoundException>(() => FirmwareFile.GetFirmwareVersion(new byte[64]));
+            Assert.Throws<FirmwareVersionNotFoundException>(() => FirmwareFile.GetFirmwareVersion(Encoding.ASCII.GetBytes("no version, the image ends in firm")));
         }
     }
 }
