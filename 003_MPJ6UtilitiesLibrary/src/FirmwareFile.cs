@@ -134,9 +134,11 @@ namespace MPJ6UtilitiesLibrary
                 finally {
                     File.Delete(xmlFileName);
                     FileInfo firmwareInfofileInfo = new FileInfo(outputFilePath);
-                    firmwareInfofileInfo.CreationTime = creationTime;
-                    firmwareInfofileInfo.LastWriteTime = lastWriteTime;
-                    firmwareInfofileInfo.LastAccessTime = lastAccessTime;
+                    if (firmwareInfofileInfo.Exists) {
+                        firmwareInfofileInfo.CreationTime = creationTime;
+                        firmwareInfofileInfo.LastWriteTime = lastWriteTime;
+                        firmwareInfofileInfo.LastAccessTime = lastAccessTime;
+                    }
                 }
             }
         }
@@ -145,7 +147,7 @@ namespace MPJ6UtilitiesLibrary
             FileInfo fileInfo = new FileInfo(filePath);
             if (fileInfo.Exists && fileInfo.Length > 0) {
                 StringBuilder sb = new StringBuilder();
-                using (Stream file = new FileStream(filePath, FileMode.Open)){
+                using (Stream file = new FileStream(filePath, FileMode.Open, FileAccess.Read)){
                     SHA256Managed sha256hasher = new SHA256Managed();
                     byte[] hashBytes = sha256hasher.ComputeHash(file);
                     foreach (byte b in hashBytes) {
@@ -159,16 +161,16 @@ namespace MPJ6UtilitiesLibrary
 
         public static string GetFirmwareVersionFromBinFile(string binFilePath) {
             string fwVersion = string.Empty;
-            using (Stream inStream = new FileStream(binFilePath, FileMode.Open)) {
+            using (Stream inStream = new FileStream(binFilePath, FileMode.Open, FileAccess.Read)) {
                 int start = 0;
                 int numberInPattern = 0;
                 byte[] pattern = Encoding.ASCII.GetBytes(FIRMWARE_VERSION_PATTERN_IN_BIN_FILE);
                 int dataSize = (int)inStream.Length;
                 byte[] buffer = new byte[dataSize];
-                inStream.Read(buffer, 0, dataSize);
+                inStream.ReadExactly(buffer, 0, dataSize);
                 for (; start < dataSize; start++) { 
                     if (buffer[start] == pattern[numberInPattern]) {
-                        while (buffer[start] == pattern[numberInPattern]) {
+                        while (start < dataSize && buffer[start] == pattern[numberInPattern]) {
                             start++;
                             numberInPattern++;
                             if (numberInPattern >= pattern.Length) {
@@ -195,7 +197,7 @@ namespace MPJ6UtilitiesLibrary
             byte[] pattern = Encoding.ASCII.GetBytes(FIRMWARE_VERSION_PATTERN_IN_BIN_FILE);
             for (; start < buffer.Length; start++) {
                 if (buffer[start] == pattern[numberInPattern]) {
-                    while (buffer[start] == pattern[numberInPattern]) {
+                    while (start < buffer.Length && buffer[start] == pattern[numberInPattern]) {
                         start++;
                         numberInPattern++;
                         if (numberInPattern >= pattern.Length) {
