@@ -104,12 +104,12 @@ namespace MPJ6UtilitiesLibrary
         }
 
         public static void Save(string outputFilePath, string binFilePath) {
-            FileInfo fileInBinFilePath = new FileInfo(binFilePath);
-            DateTime creationTime = TimeZoneInfo.ConvertTime(fileInBinFilePath.CreationTime, TimeZoneInfo.Local); ;
-            DateTime lastWriteTime = TimeZoneInfo.ConvertTime(fileInBinFilePath.LastWriteTime, TimeZoneInfo.Local);
-            DateTime lastAccessTime = TimeZoneInfo.ConvertTime(fileInBinFilePath.LastAccessTime, TimeZoneInfo.Local);
+            FileInfo binFileInfo = new FileInfo(binFilePath);
+            DateTime creationTime = TimeZoneInfo.ConvertTime(binFileInfo.CreationTime, TimeZoneInfo.Local);
+            DateTime lastWriteTime = TimeZoneInfo.ConvertTime(binFileInfo.LastWriteTime, TimeZoneInfo.Local);
+            DateTime lastAccessTime = TimeZoneInfo.ConvertTime(binFileInfo.LastAccessTime, TimeZoneInfo.Local);
             MPJ6FirmwareInfo firmwareInfo = new MPJ6FirmwareInfo();
-            firmwareInfo.FileName = fileInBinFilePath.Name;
+            firmwareInfo.FileName = binFileInfo.Name;
             firmwareInfo.Version = GetFirmwareVersionFromBinFile(binFilePath);
             firmwareInfo.Date = lastWriteTime.ToString();
             firmwareInfo.SHA256 = ComputeSHA256(binFilePath);
@@ -125,7 +125,7 @@ namespace MPJ6UtilitiesLibrary
                 try {
                     ZipEntry xmlEntry = zip.AddFile(xmlFileName, "");
                     xmlEntry.SetEntryTimes(creationTime, lastAccessTime, lastWriteTime);
-                    ZipEntry binEntry = zip.AddFile(binFilePath, "");
+                    zip.AddFile(binFilePath, "");
                     zip.Save(outputFilePath);
                 }
                 catch (Exception e) {
@@ -133,11 +133,11 @@ namespace MPJ6UtilitiesLibrary
                 }
                 finally {
                     File.Delete(xmlFileName);
-                    FileInfo firmwareInfofileInfo = new FileInfo(outputFilePath);
-                    if (firmwareInfofileInfo.Exists) {
-                        firmwareInfofileInfo.CreationTime = creationTime;
-                        firmwareInfofileInfo.LastWriteTime = lastWriteTime;
-                        firmwareInfofileInfo.LastAccessTime = lastAccessTime;
+                    FileInfo outputFileInfo = new FileInfo(outputFilePath);
+                    if (outputFileInfo.Exists) {
+                        outputFileInfo.CreationTime = creationTime;
+                        outputFileInfo.LastWriteTime = lastWriteTime;
+                        outputFileInfo.LastAccessTime = lastAccessTime;
                     }
                 }
             }
