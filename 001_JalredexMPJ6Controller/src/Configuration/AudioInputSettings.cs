@@ -8,6 +8,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
+using NortaTra.DeviceCommands;
 
 namespace Jalredex.MPJ6Controller.Configuration
 {
@@ -45,12 +46,12 @@ namespace Jalredex.MPJ6Controller.Configuration
         [XmlIgnore]
         public int MinVolume
 	      {
-            get { return 1; }
+            get { return AudioInputsConstants.AUDIO_INPUT_VOLUME_MIN; }
 	      }
         [XmlIgnore]
         public int MaxVolume
 	      {
-            get { return 50; }
+            get { return AudioInputsConstants.AUDIO_INPUT_VOLUME_MAX; }
 	      }
 
         [XmlIgnore]

@@ -14,6 +14,7 @@ using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
 using Jalredex.MPJ6Controller.Hardware.MainUnit;
 using Jalredex.MPJ6Controller.Localization;
+using NortaTra.DeviceCommands;
 
 namespace Jalredex.MPJ6Controller.Configuration
 {
@@ -127,14 +128,14 @@ namespace Jalredex.MPJ6Controller.Configuration
         {
             settings.AudioInputs = new List<AudioInputSettings>
             { 
-                new AudioInputSettings { Name = Globalization.GetString("IN1"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN2"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN3"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN4"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN5"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN6"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN7"), IsEnabled = true, Volume = 37 },
-                new AudioInputSettings { Name = Globalization.GetString("IN8"), IsEnabled = true, Volume = 37 },
+                new AudioInputSettings { Name = Globalization.GetString("IN1"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN2"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN3"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN4"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN5"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN6"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN7"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
+                new AudioInputSettings { Name = Globalization.GetString("IN8"), IsEnabled = true, Volume = AudioInputsConstants.AUDIO_INPUT_VOLUME_DEFAULT },
             };
         }
 

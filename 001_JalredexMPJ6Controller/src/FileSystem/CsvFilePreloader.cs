@@ -67,8 +67,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
                         {
                             if (charPos == lineLengthMinusOne)
                             {
-                                string value = val.ToString();
-                                Values.Add(value);
+                                Values.Add(val.ToString());
                             }
                             isBetweenTextQualifiers = false;
                         }
@@ -79,8 +78,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
                     }
                     else if (line[charPos] == delimiter)
                     {
-                        string value = val.ToString();
-                        Values.Add(value);
+                        Values.Add(val.ToString());
                         val.Clear();
                         if (charPos == lineLengthMinusOne)
                         {
@@ -92,8 +90,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
                         val.Append(line[charPos]);
                         if (charPos == lineLengthMinusOne)
                         {
-                            string value = val.ToString();
-                            Values.Add(value);
+                            Values.Add(val.ToString());
                         }
                     }
                     else if (textQualifier != '\0' && line[charPos] == textQualifier)

@@ -17,7 +17,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
             LastName
         }
 
-        public static char FieldSeparator { get; set; } = ';';
+        public static char FieldSeparator { get; set; } = CsvFileDefinitions.FieldDelimiter;
         
         public static object Read(string filename, Type type)
         {
@@ -66,8 +66,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
                 {
                     throw new FileFormatException("Invalid column name.");
                 }
-                DeviceSingleton device = DeviceSingleton.Instance;
-                ClassGroup group = new ClassGroup(Localization.Globalization.GetString("ImportedClass"), device.NumberOfTerminals);
+                ClassGroup group = new ClassGroup(Localization.Globalization.GetString("ImportedClass"), DeviceSingleton.Instance.NumberOfTerminals);
 
                 int freeTerminalNumber = 1;
                 foreach (List<string> row in studentRows)

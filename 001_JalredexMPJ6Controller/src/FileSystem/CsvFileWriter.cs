@@ -8,7 +8,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
 
     public class CsvFileWriter
     {
-        public static char FieldSeparator { get; set; } = ';';
+        public static char FieldSeparator { get; set; } = CsvFileDefinitions.FieldDelimiter;
 
         public static void Write(string filename, object obj)
         {

@@ -8,13 +8,11 @@ namespace Jalredex.MPJ6Controller.FileSystem
     {
         public static object Read(string filename, Type type)
         {
-            object obj = null;
             using (StreamReader file = File.OpenText(filename))
             {
                 JsonSerializer serializer = new JsonSerializer();
-                obj = serializer.Deserialize(file, type);
+                return serializer.Deserialize(file, type);
             }
-            return obj;
         }
     }
 }

@@ -9,8 +9,8 @@ namespace Jalredex.MPJ6Controller.FileSystem
     {
         public static object Read(string filename, Type type)
         {
-            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
-            ICryptoTransform transform = dESCryptoServiceProvider.CreateDecryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
+            DESCryptoServiceProvider desProvider = new DESCryptoServiceProvider();
+            ICryptoTransform transform = desProvider.CreateDecryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
             using (FileStream inputStream = File.OpenRead(filename))
             {
                 using (CryptoStream inputCryptoStream = new CryptoStream(inputStream, transform, CryptoStreamMode.Read))

@@ -8,16 +8,16 @@ namespace Jalredex.MPJ6Controller.FileSystem
     {
         public static void Write(string filename, object obj)
         {
-            DESCryptoServiceProvider dESCryptoServiceProvider = new DESCryptoServiceProvider();
-            ICryptoTransform transform = dESCryptoServiceProvider.CreateEncryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
-            using (FileStream inputStream = File.Open(filename, FileMode.Create))
+            DESCryptoServiceProvider desProvider = new DESCryptoServiceProvider();
+            ICryptoTransform transform = desProvider.CreateEncryptor(MpjFileCrypto.Key, MpjFileCrypto.Vector);
+            using (FileStream outputStream = File.Open(filename, FileMode.Create))
             {
-                using (CryptoStream inputCryptoStream = new CryptoStream(inputStream, transform, CryptoStreamMode.Write))
+                using (CryptoStream outputCryptoStream = new CryptoStream(outputStream, transform, CryptoStreamMode.Write))
                 {
                     XmlSerializer ser = new XmlSerializer(obj.GetType());
                     XmlSerializerNamespaces emptyNs = new XmlSerializerNamespaces();
                     emptyNs.Add("", "");
-                    ser.Serialize(inputCryptoStream, obj, emptyNs);
+                    ser.Serialize(outputCryptoStream, obj, emptyNs);
                 }
             }
         }

@@ -41,8 +41,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
             }
             else if (type == typeof(ClassGroup))
             {
-                DeviceSingleton device = DeviceSingleton.Instance;
-                ClassGroup group = new ClassGroup(importedClassName, device.NumberOfTerminals);
+                ClassGroup group = new ClassGroup(importedClassName, DeviceSingleton.Instance.NumberOfTerminals);
 
                 int freeTerminalNumber = 1;
                 foreach (SOUStudent souStudent in sou.Students)

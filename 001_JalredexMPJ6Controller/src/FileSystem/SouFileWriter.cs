@@ -18,7 +18,7 @@ namespace Jalredex.MPJ6Controller.FileSystem
             {
                 Indent = true,
                 OmitXmlDeclaration = false,
-                Encoding = Encoding.GetEncoding("windows-1250")
+                Encoding = Encoding.GetEncoding(SouFileDefinitions.FileEncoding)
             };
             XmlSerializer serialiser = new XmlSerializer(soudata.GetType());
             var namespaces = new XmlSerializerNamespaces();

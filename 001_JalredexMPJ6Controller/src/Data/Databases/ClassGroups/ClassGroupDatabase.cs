@@ -82,9 +82,7 @@ namespace Jalredex.MPJ6Controller.Data.Databases.ClassGroups
 
         public void RemoveClassGroup(ClassGroup classGroup)
         {
-            bool ret = ClassGroups.Remove(classGroup);
-
-            if (ret)
+            if (ClassGroups.Remove(classGroup))
             {
                 IsModified = true;
                 NotifyPropertyChanged(nameof(ClassGroups));
