@@ -23,11 +23,10 @@ namespace Jalredex.MPJ6Controller.Hardware.AudioDevices
 
             foreach (var device in GetMMDeviceList(DataFlow.Render))
             {
-                var friendlyName = device.FriendlyName;
                 var deviceInfo = new AudioDeviceInfo
                 {
                     MMDevice = device,
-                    FriendlyName = friendlyName
+                    FriendlyName = device.FriendlyName
                 };
                 deviceList.Add(deviceInfo);
             }
@@ -43,11 +42,10 @@ namespace Jalredex.MPJ6Controller.Hardware.AudioDevices
 
             foreach (var device in GetMMDeviceList(DataFlow.Capture))
             {
-                var friendlyName = device.FriendlyName;
                 var deviceInfo = new AudioDeviceInfo
                 {
                     MMDevice = device,
-                    FriendlyName = friendlyName
+                    FriendlyName = device.FriendlyName
                 };
                 deviceList.Add(deviceInfo);
             }

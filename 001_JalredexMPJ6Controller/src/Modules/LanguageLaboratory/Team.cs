@@ -148,7 +148,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
                 // Interpreter terminals also keep the team ID locally, but every terminal gets the
                 // headphone command.
                 if (guiTerminal.Terminal is Hardware.Terminals.InterpreterTerminal)
-                { ((Hardware.Terminals.InterpreterTerminal)guiTerminal.Terminal).TeamId = this._id; }
+                { guiTerminal.Terminal.TeamId = this._id; }
                 this._device.SetTerminalHeadphones(guiTerminal.ID, this._id);
             }
         }
@@ -163,10 +163,9 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         {
             // IDs below 16 map to a single bit, so ID 3 gives binary 1000 (8), and larger IDs give
             // an empty mask.
-            if ((int)team < 16)
+            if (team < ENUM_GROUPS.GROUP_COUNT)
             {
-                int teamIndex = (int)team;
-                return (uint)1 << teamIndex;
+                return (uint)1 << (int)team;
             }
             else
                 return 0;

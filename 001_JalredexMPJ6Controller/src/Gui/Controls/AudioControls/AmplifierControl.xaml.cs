@@ -95,10 +95,10 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls
                 object selected = (sender as ComboBox).SelectedValue;
                 // Only an ENUM_AUDIO_INPUTS value counts; a null or other SelectedValue, as when
                 // the selection is cleared, raises nothing.
-                if (selected is ENUM_AUDIO_INPUTS input)
+                if (selected is ENUM_AUDIO_INPUTS)
                 {
                     // Volume is reset to 12 on every input switch, before AudioInputChanged fires.
-                    amplifier.Volume = 12;
+                    amplifier.Volume = AmplifierVolume.VOLUME_DEFAULT;
                     AudioInputChanged?.Invoke();
                 }
             }

@@ -125,16 +125,13 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
         internal void CreateWriters(List<MultitrackRecorderChannel> channels, int recordChannelCount, bool singleFile) {
             CreateDateSubDir(RecordingFolder);
             if (singleFile) {
-                string STR = STR_MULTITRACK;
                 _writers = new WaveFileWriter[1];
                 var date = GetDateString();
                 var time = GetTimeString();
                 LastRecordingFolder = Path.Combine(RecordingFolder, date);
-                _fileName = Path.Combine(LastRecordingFolder, date + " " + time + " " + STR + ".wav");
-                WaveFileWriter writer = new WaveFileWriter(_fileName, new WaveFormat(RECORD_ONLY_SAMPLE_RATE, recordChannelCount));
-                _writers[0] = writer;
+                _fileName = Path.Combine(LastRecordingFolder, date + " " + time + " " + STR_MULTITRACK + ".wav");
+                _writers[0] = new WaveFileWriter(_fileName, new WaveFormat(RECORD_ONLY_SAMPLE_RATE, recordChannelCount));
             } else {
-                string STR = STR_TRACK;
                 _writers = new WaveFileWriter[recordChannelCount];
                 foreach (MultitrackRecorderChannel chan in channels) {
                     int i = chan.Index;
@@ -142,10 +139,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
                         var date = GetDateString();
                         var time = GetTimeString();
                         LastRecordingFolder = Path.Combine(RecordingFolder, date);
-                        _fileName = Path.Combine(LastRecordingFolder, string.Format("{0} {1} {2}{3,2:D2}.wav", date, time, STR, i + 1));
+                        _fileName = Path.Combine(LastRecordingFolder, string.Format("{0} {1} {2}{3,2:D2}.wav", date, time, STR_TRACK, i + 1));
 
-                        WaveFileWriter writer = new WaveFileWriter(_fileName, new WaveFormat(RECORD_ONLY_SAMPLE_RATE, 1));
-                        _writers[i] = writer;
+                        _writers[i] = new WaveFileWriter(_fileName, new WaveFormat(RECORD_ONLY_SAMPLE_RATE, 1));
                     }
                 }
             }
@@ -214,7 +210,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.AudioControls {
                 case NAudio.Wave.Asio.AsioSampleType.Int24LSB: {
                     for (int n = 0; n < e.SamplesPerBuffer; n++) {
                         byte* pSample = (byte*)e.InputBuffers[channelIndex] + n * 3;
-                        Int32 sample = (Int32)((pSample[0] << 0) | (pSample[1] << 8) | (((sbyte*)pSample)[2] << 16));
+                        Int32 sample = (pSample[0] << 0) | (pSample[1] << 8) | (((sbyte*)pSample)[2] << 16);
                         result[ret++] = sample / 8388608.0F;
                     }
                 }

@@ -69,10 +69,10 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Drawers {
         /// Returns the path to the recording folder
         /// </summary>
         string GetRecordingOutputFolderPath() {
-            string myMusicFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            string documentsFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             string recordingSubfolder = Globalization.GetString("Recordings");
             string folderName = Path.Combine(Assembly.GetExecutingAssembly().GetName().Name, recordingSubfolder);
-            string recordingFolder = Path.Combine(myMusicFolder, folderName);
+            string recordingFolder = Path.Combine(documentsFolder, folderName);
             return recordingFolder;
         }
 

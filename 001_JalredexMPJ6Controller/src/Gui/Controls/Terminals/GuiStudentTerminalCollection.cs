@@ -77,23 +77,21 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Terminals
 
         public void ToggleStudentIsPresentInAllTerminals()
         {
-            var areAllTerminalsInConference = true;
+            var areAllStudentsPresent = true;
 
             foreach (var t in this)
                 if (!t.Student.IsPresent)
-                    { areAllTerminalsInConference = false; break; }
+                    { areAllStudentsPresent = false; break; }
 
-            var value = !areAllTerminalsInConference;
+            var value = !areAllStudentsPresent;
             foreach (var t in this)
                 t.Student.IsPresent = value;
         }
 
         public void TurnAllMicsOff()
         {
-            bool value = false;
-
             foreach (var t in this)
-                t.MicOn = value;
+                t.MicOn = false;
         }
     }
 }
