@@ -108,7 +108,7 @@ namespace Jalredex.MPJ6Controller.Gui.MessageBoxes
                 // Only Cancel maps to false, while OK, Yes and No all map to true. For example,
                 // pressing No gives DialogResult true, so a caller must read MessageBoxResult to
                 // tell Yes from No.
-                DialogResult        = MessageBoxResult.Cancel == _result ? false : true;
+                DialogResult        = MessageBoxResult.Cancel != _result;
             }
         }
 

@@ -744,8 +744,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
         private void DisplayImportedClassGroup(ClassGroup classGroup)
         {
-            var retVal = RemoveEmptyNames(classGroup.Students);
-            _viewModel.LoadedClassGroupStudents = retVal;
+            _viewModel.LoadedClassGroupStudents = RemoveEmptyNames(classGroup.Students);
             SortStudentsList();
             _viewModel.ImportedStudentsGridVisibility = Visibility.Visible;
         }
@@ -817,8 +816,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                 var filePath = openFileDialog.FileName.ToLower();
                 try
                 {
-                    var student = StudentReader.Read(filePath);
-                    return student;
+                    return StudentReader.Read(filePath);
                 }
                 catch (InvalidOperationException)
                 {

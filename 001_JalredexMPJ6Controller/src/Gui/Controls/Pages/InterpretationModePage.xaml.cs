@@ -268,9 +268,9 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                     _dragListView = listView;
                     _dropListView = null;
                     _draggedStudentsTerminals.Clear();
-                    foreach (var voiceGroup in listView.SelectedItems)
+                    foreach (var studentTerminal in listView.SelectedItems)
                     {
-                        _draggedStudentsTerminals.Add((GuiStudentTerminal)voiceGroup);
+                        _draggedStudentsTerminals.Add((GuiStudentTerminal)studentTerminal);
                     }
                     DragDrop.DoDragDrop(listView, _draggedStudentsTerminals, DragDropEffects.Move);
                 }
@@ -304,8 +304,8 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             // Remove the drag source from dragListView items
             var dragListViewItems = (GuiStudentTerminalCollection)_dragListView.ItemsSource;
             var dropListViewItems = (GuiStudentTerminalCollection)_dropListView.ItemsSource;
-            var voiceGroup = _dropListView.DataContext as Language;
-            if (voiceGroup != null)
+            var language = _dropListView.DataContext as Language;
+            if (language != null)
             {
                 foreach (var selectedStudentTerminal in _draggedStudentsTerminals)
                 {
@@ -316,10 +316,10 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
                         dragListViewItems.RemoveAt(indexToDelete);
 
                         selectedStudentTerminal.IsSelected = false;
-                        _device.SetTerminalHeadphones(selectedStudentTerminal.ID, voiceGroup.ID);
+                        _device.SetTerminalHeadphones(selectedStudentTerminal.ID, language.ID);
                     }
                 }
-                voiceGroup.SortTerminals();
+                language.SortTerminals();
             }
         }
 
@@ -360,7 +360,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
             var context = ((ComboBox)sender).DataContext as Amplifier;
             if (context != null)
             {
-                context.Volume = 12;
+                context.Volume = NortaTra.DeviceCommands.AmplifierVolume.VOLUME_DEFAULT;
                 _device.WriteAmplifierAudioInput();
             }
         }

@@ -84,12 +84,12 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 
 			try
 			{
-				var bi3 = new BitmapImage();
-				bi3.BeginInit();
-				bi3.UriSource = new Uri(fileName, UriKind.Absolute);
-				bi3.EndInit();
+				var bitmapImage = new BitmapImage();
+				bitmapImage.BeginInit();
+				bitmapImage.UriSource = new Uri(fileName, UriKind.Absolute);
+				bitmapImage.EndInit();
 
-				viewModel.BackgroundBitmapImage = bi3;
+				viewModel.BackgroundBitmapImage = bitmapImage;
 			}
 			catch (DirectoryNotFoundException)
 			{
@@ -167,7 +167,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 						firmwareVersionsInfoSb.AppendLine(Globalization.GetString("Page_SettingsPage_Lab_MainUnit"));
 						firmwareVersionsInfoSb.AppendLine();
 						firmwareVersionsInfoSb.Append(Globalization.GetString("AvailableUpdate"));
-						firmwareVersionsInfoSb.Append($":{'\t'}");
+						firmwareVersionsInfoSb.Append(":\t");
 						firmwareVersionsInfoSb.Append(Globalization.GetString("Version"));
 						firmwareVersionsInfoSb.Append("  ");
 						firmwareVersionsInfoSb.AppendLine(updater.UpdateInfo.Firmware.Version);
@@ -188,7 +188,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Pages
 						updateVersionsInfoSb.AppendLine(Globalization.GetString("Page_SettingsPage_Lab_Application"));
 						updateVersionsInfoSb.AppendLine();
 						updateVersionsInfoSb.Append(Globalization.GetString("AvailableUpdate"));
-						updateVersionsInfoSb.Append($":{'\t'}");
+						updateVersionsInfoSb.Append(":\t");
 						updateVersionsInfoSb.Append(Globalization.GetString("Version"));
 						updateVersionsInfoSb.Append("  ");
 						updateVersionsInfoSb.AppendLine(updater.UpdateInfo.Application.Version);

@@ -38,13 +38,11 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Panels
         {
             var size = Math.Min(_configuration.NumberOfTerminals + 2 + 2, 42);  // delegates + 2 terminals + 2 muse+en
             var result = new ConnectedTerminalInfo[size];
-            UInt64 mask = 1;
             for (int i = 0; i < size; i++)
             {
                 var terminalName = IndexToTerminalName(i);
-                var terminalIsPresent = (ENUM_TERMINAL_RESPONSES)terminalResponses[i];
-                result[i] = new ConnectedTerminalInfo(terminalName, terminalIsPresent);
-                mask <<= 1;
+                var terminalResponse = (ENUM_TERMINAL_RESPONSES)terminalResponses[i];
+                result[i] = new ConnectedTerminalInfo(terminalName, terminalResponse);
             }
             _viewModel.ConnectedTerminals = result;
         }
