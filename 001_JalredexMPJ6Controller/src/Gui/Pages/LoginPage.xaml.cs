@@ -108,7 +108,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
         }
 
         [Conditional("DEBUG")]
-        private void SetLoginAndPassword(string v1, string v2)
+        private void SetLoginAndPassword(string login, string password)
         {
             TextBox_User.Text = "user";
             TextBox_User.SelectAll();
@@ -190,15 +190,15 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
 
                 if (user.IsManufacturer)
                 {
-                    SwitchToAdminSettingsPage();
+                    SwitchToAdminStartPage();
                 }
                 else if (user.IsService)
                 {
-                    SwitchToAdminSettingsPage();
+                    SwitchToAdminStartPage();
                 }
                 else if (user.IsAdministrator)
                 {
-                    SwitchToAdminSettingsPage();
+                    SwitchToAdminStartPage();
                 }
                 else
                 {
@@ -220,7 +220,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
             var page = new StartPage(_device, _userAccountDatabaseManager);
             PageSwitcher.Switch(page, this);
         }
-        private void SwitchToAdminSettingsPage()
+        private void SwitchToAdminStartPage()
         {
             var page = new AdminStartPage(_device, _settings, _userAccountDatabaseManager);
             PageSwitcher.Switch(page, this);

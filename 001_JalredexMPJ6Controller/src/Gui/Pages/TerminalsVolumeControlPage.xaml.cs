@@ -65,12 +65,12 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
                 {
                     _device.TerminalModuleCommand_SetVolume(terminalId, (int)source.Value);
                     _canSend = false;
-                    foreach (TerminalBase termczar in _viewModel.Terminals)
+                    foreach (TerminalBase listedTerminal in _viewModel.Terminals)
                     {
-                        if (termczar is StudentTerminal || termczar is TeacherTerminal || termczar is LectorTerminal || termczar is InterpreterTerminal)
+                        if (listedTerminal is StudentTerminal || listedTerminal is TeacherTerminal || listedTerminal is LectorTerminal || listedTerminal is InterpreterTerminal)
                         {
-                            termczar.Volume = (int)source.Value;
-                            termczar.HeadphonesOff = false;
+                            listedTerminal.Volume = (int)source.Value;
+                            listedTerminal.HeadphonesOff = false;
                         }
                     }
                     _canSend = true;
@@ -115,11 +115,11 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
             {
                 _device.TerminalModuleCommand_SetVolume(terminalId, volume);
                 _canSend = false;
-                foreach (TerminalBase termczar in _viewModel.Terminals)
+                foreach (TerminalBase listedTerminal in _viewModel.Terminals)
                 {
-                    if (termczar is StudentTerminal || termczar is TeacherTerminal || termczar is LectorTerminal || termczar is InterpreterTerminal)
+                    if (listedTerminal is StudentTerminal || listedTerminal is TeacherTerminal || listedTerminal is LectorTerminal || listedTerminal is InterpreterTerminal)
                     {
-                        termczar.HeadphonesOff = terminal.HeadphonesOff;
+                        listedTerminal.HeadphonesOff = terminal.HeadphonesOff;
                     }
                 }
                 _canSend = true;

@@ -75,24 +75,24 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
       TerminalAddresses.Add(terminalAddressItem);
 
       terminalAddressItem = new TerminalAddressItem();
-      for (int i = 1; i <= 40; i++) {
+      for (int i = 1; i <= DeviceConfiguration.MAXIMUM_NUM_OF_TERMINALS; i++) {
         if (DualTerminal) {
           if ((i % 2) == 0) {
             text.Append($"/{i}");
             terminalAddressItem.Text = text.ToString();
-            terminalAddressItem.EvenTerminalId = (ENUM_TERMINALS)(2 + i - 1);
+            terminalAddressItem.EvenTerminalId = ENUM_TERMINALS.TERMINAL_FIRST + i - 1;
             TerminalAddresses.Add(terminalAddressItem);
 
             terminalAddressItem = new TerminalAddressItem();
             text.Clear();
           } else {
             text.Append($"{i}");
-            terminalAddressItem.OddTerminalId = (ENUM_TERMINALS)(2 + i - 1);
+            terminalAddressItem.OddTerminalId = ENUM_TERMINALS.TERMINAL_FIRST + i - 1;
           }
         } else if (SingleOddTerminal && (i % 2) != 0) {
           terminalAddressItem = new TerminalAddressItem() {
             Text = $"{i}",
-            OddTerminalId = (ENUM_TERMINALS)(2 + i - 1),
+            OddTerminalId = ENUM_TERMINALS.TERMINAL_FIRST + i - 1,
             EvenTerminalId = ENUM_TERMINALS.TERMINAL_NONE
           };
           TerminalAddresses.Add(terminalAddressItem);
@@ -100,7 +100,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows {
           terminalAddressItem = new TerminalAddressItem() {
             Text = $"{i}",
             OddTerminalId = ENUM_TERMINALS.TERMINAL_NONE,
-            EvenTerminalId = (ENUM_TERMINALS)(2 + i - 1)
+            EvenTerminalId = ENUM_TERMINALS.TERMINAL_FIRST + i - 1
           };
           TerminalAddresses.Add(terminalAddressItem);
         }

@@ -39,7 +39,7 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
             {
                 _result = value;
                 // Only Cancel maps to false; every other value, including OK, maps to true.
-                DialogResult = (MessageBoxResult.Cancel == _result ? false : (bool?)true);
+                DialogResult = MessageBoxResult.Cancel != _result;
             }
         }
         #endregion

@@ -51,8 +51,8 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
             wnd.Close();
             wnd = null;
 
-            var systemLanguage = Globalization.ReadCultureFromSettings();
-            Globalization.SetCulture(systemLanguage);
+            var settingsCulture = Globalization.ReadCultureFromSettings();
+            Globalization.SetCulture(settingsCulture);
 
             _device.SetAudioInputParameters(_settings.AudioInputs);
 
