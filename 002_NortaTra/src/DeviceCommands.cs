@@ -19,56 +19,56 @@ namespace NortaTra
 
     public class GetSerialNumberCommand : DeviceCommand
     {
-        public GetSerialNumberCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x01 })
+        public GetSerialNumberCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_SERIAL_NUMBER })
         {
         }
     }
 
     public class GetDateTimeCommand : DeviceCommand
     {
-        public GetDateTimeCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x04 })
+        public GetDateTimeCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_DATETIME })
         {
         }
     }
 
     public class GetFirmwareVersionCommand : DeviceCommand
     {
-        public GetFirmwareVersionCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x02 })
+        public GetFirmwareVersionCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_VERSION })
         {
         }
     }
 
     public class GetProtocolVersionCommand : DeviceCommand
     {
-        public GetProtocolVersionCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x0B })
+        public GetProtocolVersionCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_PROTOCOL_VERSION })
         {
         }
     }
 
     public class GetBoardTypesCommand : DeviceCommand
     {
-        public GetBoardTypesCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x00 })
+        public GetBoardTypesCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_BOARDS_TYPES })
         {
         }
     }
 
     public class GetOptionsCommand : DeviceCommand
     {
-        public GetOptionsCommand(): base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x05 })
+        public GetOptionsCommand(): base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_OPTIONS })
         {
         }
     }
 
     public class GetOemInfoCommand : DeviceCommand
     {
-        public GetOemInfoCommand(OemId oemId) : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x0C, (byte)oemId })
+        public GetOemInfoCommand(OemId oemId) : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_OEM_INFO, (byte)oemId })
         {
         }
     }
 
     public class GetTerminalsTypeCommand : DeviceCommand
     {
-        public GetTerminalsTypeCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x08 })
+        public GetTerminalsTypeCommand() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_TERMINALS_TYPE })
         {
         }
     }
@@ -78,7 +78,7 @@ namespace NortaTra
         public GetConnectedTerminalsCommand(int expectedTerminalCount,
             ENUM_TERMINAL_COMMANDS terminalCommandCode = ENUM_TERMINAL_COMMANDS.TERMINAL_CMD_ARE_YOU_THERE,
             ENUM_TERMINAL_RESPONSES terminalExpectedResponse = ENUM_TERMINAL_RESPONSES.TERMINAL_RES_ACK) : 
-            base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x09, 0x00, (byte)(expectedTerminalCount - 1), (byte)terminalCommandCode, 
+            base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_CONNECTED_TERMINALS, 0x00, (byte)(expectedTerminalCount - 1), (byte)terminalCommandCode, 
                 (byte)terminalExpectedResponse
             })
         {
@@ -87,7 +87,7 @@ namespace NortaTra
 
     public class GetPowerOnCounter : DeviceCommand
     {
-        public GetPowerOnCounter() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { 0x0A })
+        public GetPowerOnCounter() : base(ENUM_COMMANDS.CMD_CONFIGURATION_GET, new ByteList() { (byte)ENUM_HARDWARE_CONFIG_PARAMS.HCP_POWER_ON_COUNTER })
         {
         }
     }
@@ -117,7 +117,7 @@ namespace NortaTra
 
     public class GetMainUnitStatusCommand : DeviceCommand
     {
-        public GetMainUnitStatusCommand() : base(ENUM_COMMANDS.CMD_STATUS_GET, new ByteList() { 0x00 })
+        public GetMainUnitStatusCommand() : base(ENUM_COMMANDS.CMD_STATUS_GET, new ByteList() { (byte)ENUM_STATUS_PARAMS.STA_MAIN_UNIT_STATUS })
         {
         }
     }
@@ -125,7 +125,7 @@ namespace NortaTra
     public class ConnectHeadphonesToGroupCommand : DeviceCommand
     {
         public ConnectHeadphonesToGroupCommand(ENUM_TERMINALS terminal, int group) : base(ENUM_COMMANDS.CMD_TERMINAL_SET,
-            new ByteList() { 0x00, (byte)terminal, (byte)group })
+            new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_HEADPHONES, (byte)terminal, (byte)group })
         {
         }
     }
@@ -133,7 +133,7 @@ namespace NortaTra
     public class ConnectMicrophoneToGroupCommand : DeviceCommand
     {
         public ConnectMicrophoneToGroupCommand(ENUM_TERMINALS terminal, bool micOn) : base(ENUM_COMMANDS.CMD_TERMINAL_SET, 
-            new ByteList() { 0x01, (byte)terminal, (byte)(micOn ? 1 : 0)})
+            new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MICROPHONE, (byte)terminal, (byte)(micOn ? ENUM_MIC_STATES.MIC_ON : ENUM_MIC_STATES.MIC_OFF)})
         {
         }
     }
@@ -141,7 +141,7 @@ namespace NortaTra
     public class ConnectMasterHeadphonesToGroupCommand : DeviceCommand
     {
         public ConnectMasterHeadphonesToGroupCommand(ENUM_TERMINALS terminal, ENUM_GROUPS group) : base(ENUM_COMMANDS.CMD_TERMINAL_SET,
-            new ByteList() { 0x02, (byte)terminal, (byte)group })
+            new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MASTER_HEADPHONES, (byte)terminal, (byte)group })
         {
         }
     }
@@ -149,7 +149,7 @@ namespace NortaTra
     public class ConnectMasterMicrophoneToGroupsCommand : DeviceCommand
     {
         public ConnectMasterMicrophoneToGroupsCommand(ENUM_TERMINALS terminal, uint groups) : base(ENUM_COMMANDS.CMD_TERMINAL_SET,
-            new ByteList() { 0x03, (byte)terminal, (byte)(groups & 0x00FF), (byte)((groups & 0xFF00) >> 8) })
+            new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MASTER_MICROPHONE, (byte)terminal, (byte)(groups & 0x00FF), (byte)((groups & 0xFF00) >> 8) })
         {
         }
     }
@@ -157,7 +157,7 @@ namespace NortaTra
     public class GetConnectedHeadphonesGroupCommand : DeviceCommand
     {
         public GetConnectedHeadphonesGroupCommand(ENUM_TERMINALS terminal) : base(ENUM_COMMANDS.CMD_TERMINAL_GET,
-        new ByteList() { 0x00, (byte)terminal })
+        new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_HEADPHONES, (byte)terminal })
         {
         }
     }
@@ -165,7 +165,7 @@ namespace NortaTra
     public class GetConnectedMicrophoneGroupCommand : DeviceCommand
     {
         public GetConnectedMicrophoneGroupCommand(ENUM_TERMINALS terminal) : base(ENUM_COMMANDS.CMD_TERMINAL_GET,
-        new ByteList() { 0x01, (byte)terminal })
+        new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MICROPHONE, (byte)terminal })
         {
         }
     }
@@ -173,7 +173,7 @@ namespace NortaTra
     public class GetConnectedMasterHeadphonesGroupCommand : DeviceCommand
     {
         public GetConnectedMasterHeadphonesGroupCommand(ENUM_TERMINALS terminal) : base(ENUM_COMMANDS.CMD_TERMINAL_GET,
-        new ByteList() { 0x02, (byte)terminal })
+        new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MASTER_HEADPHONES, (byte)terminal })
         {
         }
     }
@@ -181,7 +181,7 @@ namespace NortaTra
     public class GetConnectedMasterMicrophoneGroupsCommand : DeviceCommand
     {
         public GetConnectedMasterMicrophoneGroupsCommand(ENUM_TERMINALS terminal) : base(ENUM_COMMANDS.CMD_TERMINAL_GET,
-        new ByteList() { 0x03, (byte)terminal })
+        new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_MASTER_MICROPHONE, (byte)terminal })
         {
         }
     }
@@ -197,7 +197,7 @@ namespace NortaTra
         {
             ByteList list = TerminalModuleCommandBase.ConvertCommandToByteList(address, terminalCommand);
 
-            ByteList data = new ByteList() { 0x04 };
+            ByteList data = new ByteList() { (byte)ENUM_TERMINAL_PARAMS.TEP_TERMINAL_COMMAND };
             data.AddRange(list);
 
             return data;

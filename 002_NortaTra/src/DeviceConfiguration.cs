@@ -92,7 +92,7 @@ namespace NortaTra
             ReadPowerOnCounter(deviceCommunication);
             ReadOptions(deviceCommunication);
             ReadTerminalsType(deviceCommunication);
-            byte[] terminalRes = new byte[42];
+            byte[] terminalRes = new byte[(int)ENUM_TERMINALS.TERMINAL_MAX_COUNT];
             _connectedTerminalsFlags = ReadConnectedTerminals(deviceCommunication, ref terminalRes);
 
             ReadTerminalFirwareVersion(deviceCommunication);
@@ -107,18 +107,18 @@ namespace NortaTra
             if (response.Is(ENUM_RESPONSES.RESPONSE_DATA))
             {
                 byte b0 = response.Data[0];
-                _slot01BoardType = (ENUM_BOARD_TYPE)((b0 & 0x01) == 0 ? 0 : 1);
-                _slot15BoardType = (ENUM_BOARD_TYPE)((b0 & 0x02) == 0 ? 0 : 1);
-                _slot16BoardType = (ENUM_BOARD_TYPE)((b0 & 0x04) == 0 ? 0 : 1);
-                _slot17BoardType = (ENUM_BOARD_TYPE)((b0 & 0x08) == 0 ? 0 : 1);
-                _slot18BoardType = (ENUM_BOARD_TYPE)((b0 & 0x10) == 0 ? 0 : 1);
-                _aio14Installed = (((b0 & 0x20) == 0 ? 0 : 1) != 0);
-                _aio58Installed = (((b0 & 0x40) == 0 ? 0 : 1) != 0);
-                _isWifiModuleInstalled = (((b0 & 0x80) == 0 ? 0 : 1) != 0);
+                _slot01BoardType = (ENUM_BOARD_TYPE)((b0 & HardwareConfigBoardType.HC_BRT0_SBT01_FLAG) == 0 ? 0 : 1);
+                _slot15BoardType = (ENUM_BOARD_TYPE)((b0 & HardwareConfigBoardType.HC_BRT0_SBT15_FLAG) == 0 ? 0 : 1);
+                _slot16BoardType = (ENUM_BOARD_TYPE)((b0 & HardwareConfigBoardType.HC_BRT0_SBT16_FLAG) == 0 ? 0 : 1);
+                _slot17BoardType = (ENUM_BOARD_TYPE)((b0 & HardwareConfigBoardType.HC_BRT0_SBT17_FLAG) == 0 ? 0 : 1);
+                _slot18BoardType = (ENUM_BOARD_TYPE)((b0 & HardwareConfigBoardType.HC_BRT0_SBT18_FLAG) == 0 ? 0 : 1);
+                _aio14Installed = (b0 & HardwareConfigBoardType.HC_BRT0_AIO14_FLAG) != 0;
+                _aio58Installed = (b0 & HardwareConfigBoardType.HC_BRT0_AIO58_FLAG) != 0;
+                _isWifiModuleInstalled = (b0 & HardwareConfigBoardType.HC_BRT0_WIFIMODULE_FLAG) != 0;
 
                 byte b1 = response.Data[1];
-                _tone14Installed = (((b1 & 0x20) == 0 ? 0 : 1) != 0);
-                _tone58Installed = (((b1 & 0x40) == 0 ? 0 : 1) != 0);
+                _tone14Installed = (b1 & HardwareConfigBoardType.HC_BRT1_TONE14_FLAG) != 0;
+                _tone58Installed = (b1 & HardwareConfigBoardType.HC_BRT1_TONE58_FLAG) != 0;
             }
         }
 
@@ -246,22 +246,22 @@ namespace NortaTra
         private void ExtractOptionsFromByte1(byte optionByte)
         {
             _simultanousInterpretationMode = ByteToSimultaneousInterpretationMode(optionByte);
-            _isWifiModuleEnabled = (((optionByte & 8) == 0 ? 0 : 1) != 0);
-            _isDebugOnUsart2Enabled = (((optionByte & 0x10) == 0 ? 0 : 1) != 0);
+            _isWifiModuleEnabled = (optionByte & HardwareConfigOpt1_Masks.ENABLE_WIFI_FLAG_MASK) != 0;
+            _isDebugOnUsart2Enabled = (optionByte & HardwareConfigOpt1_Masks.ENABLE_DEBUG_ON_USART2_FLAG_MASK) != 0;
             _syncSerialSpeed = ByteToSyncSerialSpeed(optionByte);
         }
 
         private void ExtractOptionsFromByte2(byte optionByte)
         {
-            SpeakerLecture = ((optionByte & 0x01) != 0);
-            IsOem = ((optionByte & 0x02) != 0);
-            OemId = (OemId)((optionByte & 0xFC) >> 2);
+            SpeakerLecture = ((optionByte & HardwareConfigOpt2_Masks.SPEAKER_LECTURE_FLAG_MASK) != 0);
+            IsOem = ((optionByte & HardwareConfigOpt2_Masks.OEM_FLAG_MASK) != 0);
+            OemId = (OemId)((optionByte & HardwareConfigOpt2_Masks.OEM_ID_MASK) >> HardwareConfigOpt2_Offsets.OEM_ID_OFFSET);
         }
 
         private void ExtractOptionsFromByte3(byte optionByte)
         {
-            IsInfraredControlEnabled = ((optionByte & 0x01) != 0);
-            AreAmbienceSoundsEnabled = ((optionByte & 0x02) != 0);
+            IsInfraredControlEnabled = ((optionByte & HardwareConfigOpt3_Masks.ENABLE_IR_CONTROL_FLAG_MASK) != 0);
+            AreAmbienceSoundsEnabled = ((optionByte & HardwareConfigOpt3_Masks.ENABLE_AMBIENCE_SOUNDS_FLAG_MASK) != 0);
         }
 
         private void ExtractOptionsFromByte4(byte optionByte)
@@ -303,9 +303,8 @@ namespace NortaTra
         {
             ENUM_SIM_INTERPRETATION_MODE simInterpretationMode;
 
-            dataByte &= 0x07;
-            int modeAsInt = dataByte;
-            simInterpretationMode = (ENUM_SIM_INTERPRETATION_MODE)modeAsInt;
+            dataByte &= HardwareConfigOpt1_Masks.SIM_INTERPRETATION_MODE_MASK;
+            simInterpretationMode = (ENUM_SIM_INTERPRETATION_MODE)dataByte;
 
             Boolean valueIsValid = simInterpretationMode <= ENUM_SIM_INTERPRETATION_MODE.STM_4LANG_2730;
             if (valueIsValid)
@@ -322,10 +321,9 @@ namespace NortaTra
         {
             ENUM_SYNC_SERIAL_SPEED syncSerialSpeed;
 
-            dataByte &= 0xE0;
-            dataByte >>= 5;
-            int speedAsInt = dataByte;
-            syncSerialSpeed = (ENUM_SYNC_SERIAL_SPEED)speedAsInt;
+            dataByte &= HardwareConfigOpt1_Masks.SYNC_SERIAL_SPEED_MASK;
+            dataByte >>= HardwareConfigOpt1_Offsets.SYNC_SERIAL_SPEED_OFFSET;
+            syncSerialSpeed = (ENUM_SYNC_SERIAL_SPEED)dataByte;
 
             bool valueIsValid = syncSerialSpeed <= ENUM_SYNC_SERIAL_SPEED.SYNC_SERIAL_SPEED_EXTRA_LOW2;
             if (valueIsValid)
@@ -377,7 +375,7 @@ namespace NortaTra
                 result |= (UInt64)response.Data[6] << 48;
                 result |= (UInt64)response.Data[7] << 56;
 
-                int terminalResSize = Math.Min(response.Data.Count - 8, 42);
+                int terminalResSize = Math.Min(response.Data.Count - 8, (int)ENUM_TERMINALS.TERMINAL_MAX_COUNT);
 
                 if (terminalResSize > 0)
                     Array.Copy(response.Data.ToArray(), 8, terminalResponses, 0, terminalResSize);
@@ -434,10 +432,10 @@ namespace NortaTra
                 if (response.Is(ENUM_RESPONSES.RESPONSE_DATA))
                 {
                     StringBuilder stringBuilder = new StringBuilder();
-                    int i32 = Math.Min(response.Data.Count, OEM_NAME_MAX_LENGTH);
+                    int length = Math.Min(response.Data.Count, OEM_NAME_MAX_LENGTH);
 
                     int start = 0;
-                    for (; start < i32; start++)
+                    for (; start < length; start++)
                     {
                         byte character = response.Data[start];
                         if (character == 0)
@@ -450,11 +448,11 @@ namespace NortaTra
 
                     string oemName = stringBuilder.ToString();
                     start = OEM_NAME_MAX_LENGTH;
-                    i32 = Math.Max(0, Math.Min(response.Data.Count - OEM_NAME_MAX_LENGTH, OEM_DATA_MAX_LENGTH));
+                    length = Math.Max(0, Math.Min(response.Data.Count - OEM_NAME_MAX_LENGTH, OEM_DATA_MAX_LENGTH));
 
-                    byte[] oemData = new byte[i32];
-                    if (i32 > 0)
-                        Array.Copy(response.Data.ToArray(), start, oemData, 0, i32);
+                    byte[] oemData = new byte[length];
+                    if (length > 0)
+                        Array.Copy(response.Data.ToArray(), start, oemData, 0, length);
                     OemData = oemData;
                 }
             }

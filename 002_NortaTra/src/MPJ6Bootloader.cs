@@ -20,9 +20,9 @@ namespace NortaTra
         /// <summary>
         /// The delegate used for the WriteFirmwareProgressChanged event.
         /// </summary>
-        /// <param name="percentProgress">Blocks written so far.</param>
+        /// <param name="progress">Blocks written so far.</param>
         /// <param name="maximum">Number of blocks of the image.</param>
-        public delegate void WriteFirmwareProgressChangedHandler(int percentProgress, int maximum);
+        public delegate void WriteFirmwareProgressChangedHandler(int progress, int maximum);
 
         /// <summary>
         /// The delegate used for the WritingFirmwareFinished event.

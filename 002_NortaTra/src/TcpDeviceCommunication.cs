@@ -185,7 +185,7 @@ namespace NortaTra
             _bytesRead = stream.Read(_receiveBuffer, 0, 1);
             if (_bytesRead > 0)
             {
-                if (_receiveBuffer[0] != 2)
+                if (_receiveBuffer[0] != DeviceResponse.PACKET_START)
                 {
                     // Error: Invalid START byte
                     throw new PacketFormatException("Invalid START byte.");
@@ -216,7 +216,7 @@ namespace NortaTra
         private int ReadLength(NetworkStream stream)
         {
             _bytesRead = stream.Read(_receiveBuffer, 0, 1);
-            return (int)_receiveBuffer[0];
+            return _receiveBuffer[0];
         }
 
         /// <summary>
@@ -226,7 +226,7 @@ namespace NortaTra
         {
             _bytesRead = stream.Read(_receiveBuffer, 0, 1);
 
-            if (_receiveBuffer[0] != 3)
+            if (_receiveBuffer[0] != DeviceResponse.PACKET_END)
             {
                 // Error: Invalid END byte 
                 throw new PacketFormatException("Invalid END byte.");

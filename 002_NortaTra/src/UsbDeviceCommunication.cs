@@ -12,11 +12,11 @@ namespace NortaTra
         #region Event delegates
         /// <summary>
         /// The delegate used for the WriteFirmwareProgressChanged event.
-        /// <para>Progress is 0 to 100%</para>
+        /// <para>Progress goes from 0 to maximum.</para>
         /// </summary>
-        /// <param name="percentProgress"></param>
+        /// <param name="progress"></param>
         /// <param name="maximum"></param>
-        public delegate void WriteFirmwareProgressChangedHandler(int percentProgress, int maximum);
+        public delegate void WriteFirmwareProgressChangedHandler(int progress, int maximum);
 
         /// <summary>
         /// The delegate used for the WritingFirmwareFinished event.
@@ -38,13 +38,13 @@ namespace NortaTra
         /// <summary>
         /// This method passes up the progress of writing new firmware to the unit.
         /// </summary>
-        /// <param name="percentProgress"></param>
+        /// <param name="progress"></param>
         /// <param name="maximum"></param>
-        private void WriteFirmwareProgressChangedEvent(int percentProgress, int maximum)
+        private void WriteFirmwareProgressChangedEvent(int progress, int maximum)
         {
             if (null != WriteFirmwareProgressChanged)
             {
-                WriteFirmwareProgressChanged(percentProgress, maximum);
+                WriteFirmwareProgressChanged(progress, maximum);
             }
         }
 
@@ -333,7 +333,7 @@ namespace NortaTra
 		        _ftdi.Read(_receiveBuffer, 1, ref _bytesRead);
 		        if (_bytesRead > 0)
 		        {	
-			        if (_receiveBuffer[0] == 2)
+			        if (_receiveBuffer[0] == DeviceResponse.PACKET_START)
 			        {
 				        break;   // Got the start character so continue on.
 			        }
@@ -341,7 +341,7 @@ namespace NortaTra
 	        }
 
             if ((_bytesRead > 0) &&
-                (_receiveBuffer[0] != 2))
+                (_receiveBuffer[0] != DeviceResponse.PACKET_START))
             {
                 // Error: bytes came but no START byte within the tries
                 throw new PacketFormatException(string.Format(
@@ -384,7 +384,7 @@ namespace NortaTra
             _ftdi.Read(_receiveBuffer, 1, ref _bytesRead);
 
             if ((_bytesRead > 0) &&
-                (_receiveBuffer[0] != 3))
+                (_receiveBuffer[0] != DeviceResponse.PACKET_END))
             {
                 // Error: Invalid END byte
                 // guard with if (_bytesRead > 0) because we want to read past the data in the 

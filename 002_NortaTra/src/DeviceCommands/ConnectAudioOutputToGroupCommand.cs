@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public ConnectAudioOutputToGroupCommand(ENUM_AUDIO_OUTPUTS audioOutput, byte group)
 			: base(ENUM_COMMANDS.CMD_AUDIO_SET, 
                    new ByteList() {
-                       (byte)1, 
+                       (byte)ENUM_AUDIO_PARAMS.AUP_OUTPUT_GROUP, 
                        (byte)audioOutput, 
                        group })
 		{ }

@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetAmplifierInputCommand() 
             : base(ENUM_COMMANDS.CMD_AMPLIFIER_GET, 
                    new ByteList() {
-                        (byte)1 })
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_INPUT })
 		{ }
 	}
 }

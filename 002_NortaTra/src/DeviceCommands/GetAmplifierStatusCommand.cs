@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetAmplifierStatusCommand() 
             : base(ENUM_COMMANDS.CMD_AMPLIFIER_GET, 
                    new ByteList() {
-                        (byte)3 })
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_STATUS })
 		{ }
 	}
 }

@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetAmplifierVolumeCommand() 
             : base(ENUM_COMMANDS.CMD_AMPLIFIER_GET, 
                    new ByteList() {
-                        (byte)0 })
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_VOLUME })
 		{ }
 	}
 }

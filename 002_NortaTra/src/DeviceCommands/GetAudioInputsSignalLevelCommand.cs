@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetAudioInputsSignalLevelCommand() 
             : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
                    new ByteList() { 
-                        (byte)3 })
+                        (byte)ENUM_AUDIO_PARAMS.AUP_SIGNAL_LEVEL })
 		{ }
 	}
 }

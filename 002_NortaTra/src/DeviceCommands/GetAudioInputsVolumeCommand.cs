@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetAudioInputsVolumeCommand() 
             : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
                    new ByteList() {
-                        (byte)2 })
+                        (byte)ENUM_AUDIO_PARAMS.AUP_INPUT_VOLUME })
 		{ }
 	}
 }

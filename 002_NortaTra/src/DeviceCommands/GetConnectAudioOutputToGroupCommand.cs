@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetConnectAudioOutputToGroupCommand(ENUM_AUDIO_OUTPUTS audioOutput) 
             : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
                    new ByteList() {
-                        (byte)1, 
+                        (byte)ENUM_AUDIO_PARAMS.AUP_OUTPUT_GROUP, 
                         (byte)audioOutput })
 		{ }
 	}

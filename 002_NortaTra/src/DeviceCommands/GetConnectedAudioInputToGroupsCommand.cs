@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetConnectedAudioInputToGroupsCommand(ENUM_AUDIO_INPUTS audioInput) 
             : base(ENUM_COMMANDS.CMD_AUDIO_GET, 
                    new ByteList() {
-                        (byte)0, 
+                        (byte)ENUM_AUDIO_PARAMS.AUP_INPUT_GROUPS, 
                         (byte)audioInput })
 		{ }
 	}

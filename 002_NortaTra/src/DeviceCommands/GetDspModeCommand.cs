@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
         public GetDspModeCommand()
             : base(ENUM_COMMANDS.CMD_DSP_GET,
                    new ByteList() {
-                        0x00})
+                        (byte)ENUM_DSP_PARAMS.DSP_MODE})
         { }
     }
 }

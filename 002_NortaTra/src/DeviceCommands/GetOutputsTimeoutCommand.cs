@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public GetOutputsTimeoutCommand(byte output) 
             : base(ENUM_COMMANDS.CMD_OUTPUTS_GET, 
                    new ByteList() { 
-                        (byte)4, 
+                        (byte)ENUM_OUTPUTS_PARAMS.OUP_TIMEOUT, 
                         output })
 		{ }
 	}

@@ -4,7 +4,7 @@ namespace NortaTra.DeviceCommands
 	{
 		public GetProjectorBaudrateCommand() 
             : base(ENUM_COMMANDS.CMD_PROJECTOR_GET, 
-                   new ByteList() {(byte)0})
+                   new ByteList() {(byte)ENUM_PROJECTOR_PARAMS.PRP_BAUDRATE})
 		{ }
 	}
 }

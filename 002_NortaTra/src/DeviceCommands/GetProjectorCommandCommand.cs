@@ -4,7 +4,7 @@ namespace NortaTra.DeviceCommands
 	{
 		public GetProjectorCommandCommand(byte cmdIndex) 
             : base(ENUM_COMMANDS.CMD_PROJECTOR_GET, 
-                   new ByteList() {(byte)1, cmdIndex})
+                   new ByteList() {(byte)ENUM_PROJECTOR_PARAMS.PRP_COMMAND, cmdIndex})
 		{ }
 	}
 }

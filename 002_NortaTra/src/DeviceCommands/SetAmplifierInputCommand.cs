@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public SetAmplifierInputCommand(ENUM_AUDIO_INPUTS audioInput)
 			: base(ENUM_COMMANDS.CMD_AMPLIFIER_SET, 
                    new ByteList() {
-                        (byte)1, 
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_INPUT, 
                         (byte)audioInput,
                         0, 0, 0  })
 		{ }

@@ -7,7 +7,7 @@ namespace NortaTra.DeviceCommands
 		public SetAmplifierPowerOnCommand(bool powerOn) 
 			: base(ENUM_COMMANDS.CMD_AMPLIFIER_SET, 
                    new ByteList() {
-                        (byte)4,
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_POWER_ON,
                         powerOn ? AMP_PWRON_FLAG : (byte)0 })
 		{ }
 	}

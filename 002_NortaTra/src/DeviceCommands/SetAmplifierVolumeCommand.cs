@@ -7,7 +7,7 @@ namespace NortaTra.DeviceCommands
                                          byte mixingVolume, byte mixingFlags)
 			: base(ENUM_COMMANDS.CMD_AMPLIFIER_SET, 
                    new ByteList() {
-                        (byte)0,
+                        (byte)ENUM_AMPLIFIER_PARAMS.AMP_VOLUME,
                         ch12volumeLeft, ch12volumeRight,
                         ch34volumeLeft, ch34volumeRight,
                         mixingVolume, mixingFlags })

@@ -5,7 +5,7 @@ namespace NortaTra.DeviceCommands
 		public SetOutputsTimeoutCommand(byte output, ushort timeout) 
             : base(ENUM_COMMANDS.CMD_OUTPUTS_SET, 
                     new ByteList() {
-                        (byte)4, 
+                        (byte)ENUM_OUTPUTS_PARAMS.OUP_TIMEOUT, 
                         output,
                         (byte)(timeout & 0xff), 
                         (byte)((timeout & 0xff00) >> 8) })

@@ -4,7 +4,7 @@ namespace NortaTra.DeviceCommands
 	{
 		public SetProjectorBaudrateCommand(byte baudrate) 
             : base(ENUM_COMMANDS.CMD_PROJECTOR_SET, 
-                   new ByteList() {(byte)0, baudrate})
+                   new ByteList() {(byte)ENUM_PROJECTOR_PARAMS.PRP_BAUDRATE, baudrate})
 		{ }
 	}
 }

@@ -16,7 +16,7 @@ namespace NortaTra.Terminals
 		public DeviceResponse SendCommand(ENUM_TERMINALS address, TerminalModuleCommandBase command)
 		{
 			byte addr = Protocol.TranslateAddress(address);
-			if (addr == 255)
+			if (addr == (byte)ENUM_TERMINALS.TERMINAL_NONE)
 				return new DeviceResponse();
 
 			_deviceCommunication.SendTerminalModuleCommand(addr, command);

@@ -175,10 +175,10 @@ namespace Jalredex.MPJ6Controller.Gui.Windows
             }
         }
 
-        protected void OnWriteFirmwareProgressChanged(int percentProgress, int maximum)
+        protected void OnWriteFirmwareProgressChanged(int progress, int maximum)
         {
             progressBar.Maximum = maximum;
-            progressBar.Value = percentProgress;
+            progressBar.Value = progress;
         }
 
         protected void OnWritingFirmwareFinished(Result result)

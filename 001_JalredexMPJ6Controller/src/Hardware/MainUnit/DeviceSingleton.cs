@@ -148,7 +148,7 @@ namespace Jalredex.MPJ6Controller.Hardware.MainUnit
             {
                 if (_deviceCommunication is UsbDeviceCommunication usbDeviceCommunication)
                 {
-                    usbDeviceCommunication.WriteFirmwareProgressChanged += (percentProgress, maximum) => WriteFirmwareProgressChanged?.Invoke(percentProgress, maximum);
+                    usbDeviceCommunication.WriteFirmwareProgressChanged += (progress, maximum) => WriteFirmwareProgressChanged?.Invoke(progress, maximum);
                     usbDeviceCommunication.WritingFirmwareFinished += result => WritingFirmwareFinished?.Invoke(result);
                 }
 

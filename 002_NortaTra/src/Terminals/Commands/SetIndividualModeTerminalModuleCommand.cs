@@ -13,7 +13,7 @@ namespace NortaTra.Terminals.Commands
 		private static byte ConvertModeToSwitches(ENUM_MODES mode)
 		{
 			if (mode == ENUM_MODES.MODE_INDIVIDUAL_WORK)
-				return 0b0110;
+				return (byte)(ENUM_TERMINAL_MODULE_SWITCH.T2INDIV | ENUM_TERMINAL_MODULE_SWITCH.T1INDIV);
 			else
 				return 0b0000;
 		}

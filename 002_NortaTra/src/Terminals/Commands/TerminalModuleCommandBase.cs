@@ -22,7 +22,7 @@ namespace NortaTra.Terminals.Commands
 		public static ENUM_TERMINALS NextTerminalAddress(ENUM_TERMINALS address)
 		{
 			address = address + 1;
-			if ((int)address > 41)
+			if (address > ENUM_TERMINALS.TERMINAL_LAST)
 				address = ENUM_TERMINALS.TERMINAL_NONE;
 			return address;
 		}

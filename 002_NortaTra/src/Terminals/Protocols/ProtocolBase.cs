@@ -10,7 +10,7 @@ namespace NortaTra.Terminals.Protocols
 		public ProtocolBase(Type enumType)
 		{
 			foreach (string name in Enum.GetNames(typeof(ENUM_TERMINALS)))
-				dict.Add(name, (byte)255);
+				dict.Add(name, (byte)ENUM_TERMINALS.TERMINAL_NONE);
 
 			foreach (string name in Enum.GetNames(enumType))
 			{
@@ -22,7 +22,7 @@ namespace NortaTra.Terminals.Protocols
 
 		public byte TranslateAddress(ENUM_TERMINALS terminal)
 		{
-			byte translated = 255;
+			byte translated = (byte)ENUM_TERMINALS.TERMINAL_NONE;
 			string name = terminal.ToString();
 			if (dict.ContainsKey(name))
 				translated = dict[name];
