@@ -327,7 +327,7 @@ namespace Jalredex.MPJ6Controller.Gui.Pages
         private void DetectConnectedTerminals(ServiceSettingsPanel servicePanel)
         {
 
-            var answer = new byte[42];
+            var answer = new byte[(int)ENUM_TERMINALS.TERMINAL_MAX_COUNT];
             _device.ReadConnectedTerminals(ref answer);
             servicePanel.SetConnectedTerminals(answer);
         }

@@ -255,7 +255,7 @@ namespace Jalredex.MPJ6Controller.Modules.LanguageLaboratory
         #region public methods
         public override void Initialize()
         {
-            int numberOfTeams = 16;
+            int numberOfTeams = (int)ENUM_GROUPS.GROUP_COUNT;
             Teams = CreateTeams(numberOfTeams, TeamColors, Globalization.GetString("Group"), true);
 
             AddStudentTerminalsToDefaultTeam();

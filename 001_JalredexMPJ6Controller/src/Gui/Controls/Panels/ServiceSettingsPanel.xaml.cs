@@ -36,7 +36,7 @@ namespace Jalredex.MPJ6Controller.Gui.Controls.Panels
         }
         internal void SetConnectedTerminals(byte[] terminalResponses)
         {
-            var size = Math.Min(_configuration.NumberOfTerminals + 2 + 2, 42);  // delegates + 2 terminals + 2 muse+en
+            var size = Math.Min(_configuration.NumberOfTerminals + 2 + 2, (int)ENUM_TERMINALS.TERMINAL_MAX_COUNT);  // delegates + 2 terminals + 2 muse+en
             var result = new ConnectedTerminalInfo[size];
             for (int i = 0; i < size; i++)
             {
