@@ -1,25 +1,16 @@
 using System.IO;
-using System.Net;
-using Jalredex.MPJ6Controller.Configuration;
-using MPJ6UtilitiesLibrary;
 
 namespace Jalredex.MPJ6Controller.Internet.Updates
 {
     /// <summary>
     /// Downloads a firmware update file from the update server into the temporary folder and checks its SHA-256.
     /// </summary>
-    public class FirmwareDownloader
+    public class FirmwareDownloader : UpdateFileDownloader
     {
-        private readonly string _updateServerUrl;
-
         public string DownloadedFirmwareUpdateFilePath { get; private set; }
 
-        /// <summary>
-        /// Without an address, the update server is the one the settings name.
-        /// </summary>
-        public FirmwareDownloader(string updateServerUrl = null)
+        public FirmwareDownloader(string updateServerUrl = null) : base(updateServerUrl)
         {
-            _updateServerUrl = updateServerUrl ?? SettingsReader.Read().UpdateServerUrl;
         }
 
         /// <summary>
@@ -27,15 +18,9 @@ namespace Jalredex.MPJ6Controller.Internet.Updates
         /// </summary>
         public bool DownloadFirmware(string fileName, string sha256)
         {
-            string filePath = Path.Combine(Path.GetTempPath(), fileName);
-            using (var client = new WebClient())
+            string filePath = Download(fileName, sha256);
+            if (filePath == null)
             {
-                client.DownloadFile(_updateServerUrl.TrimEnd('/') + "/" + fileName, filePath);
-            }
-
-            if (!string.Equals(FirmwareFile.ComputeSHA256(filePath), sha256, System.StringComparison.OrdinalIgnoreCase))
-            {
-                File.Delete(filePath);
                 throw new InvalidDataException("The SHA-256 of the downloaded file " + fileName + " differs from the update information.");
             }
 
