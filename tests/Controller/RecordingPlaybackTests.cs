@@ -49,6 +49,16 @@ namespace MPJ6Tests.Controller
             return new AsioAudioAvailableEventArgs(buffers, new IntPtr[0], Samples, type);
         }
 
+        /// <summary>Frees the buffers that Buffers allocated and deletes the recording folder.</summary>
+        private static void FreeBuffersAndDeleteFolder(IntPtr[] buffers, string folder)
+        {
+            foreach (IntPtr buffer in buffers.Where(b => b != IntPtr.Zero))
+            {
+                Marshal.FreeHGlobal(buffer);
+            }
+            Directory.Delete(folder, true);
+        }
+
         /// <summary>The samples of a 16-bit WAV file, all channels interleaved.</summary>
         private static float[] ReadSamples(string fileName)
         {
@@ -94,11 +104,7 @@ namespace MPJ6Tests.Controller
             finally
             {
                 recorder.Dispose();
-                foreach (IntPtr buffer in buffers.Where(b => b != IntPtr.Zero))
-                {
-                    Marshal.FreeHGlobal(buffer);
-                }
-                Directory.Delete(recorder.RecordingFolder, true);
+                FreeBuffersAndDeleteFolder(buffers, recorder.RecordingFolder);
             }
         }
 
@@ -126,11 +132,7 @@ namespace MPJ6Tests.Controller
             }
             finally
             {
-                foreach (IntPtr buffer in buffers.Where(b => b != IntPtr.Zero))
-                {
-                    Marshal.FreeHGlobal(buffer);
-                }
-                Directory.Delete(recorder.RecordingFolder, true);
+                FreeBuffersAndDeleteFolder(buffers, recorder.RecordingFolder);
             }
         }
 
@@ -148,11 +150,7 @@ namespace MPJ6Tests.Controller
             finally
             {
                 recorder.Dispose();
-                foreach (IntPtr buffer in buffers.Where(b => b != IntPtr.Zero))
-                {
-                    Marshal.FreeHGlobal(buffer);
-                }
-                Directory.Delete(recorder.RecordingFolder, true);
+                FreeBuffersAndDeleteFolder(buffers, recorder.RecordingFolder);
             }
         }
 
